@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace draranor
+{
+	public delegate void SimpleCallback();
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace draranor
+{
+	public enum eBackColorState
+	{
+		Wait = 0,
+		Animation,
+
+		Extra,
+		ExtraBack, 
+	};
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace draranor
+{
+	public enum eBackGroundState 
+	{
+		Wait = 0,
+		Animation,
+		Next,
+		LevelUp,
+	};
+}

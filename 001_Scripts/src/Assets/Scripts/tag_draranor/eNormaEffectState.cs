@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace draranor
+{
+	public enum eNormaEffectState 
+	{
+		Wait = 0,
+		Anim,
+	};
+}

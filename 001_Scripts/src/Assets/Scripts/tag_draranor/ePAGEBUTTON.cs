@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace draranor
+{
+	enum ePAGEBUTTON
+	{
+		NEXT = 0,						//	NEXTボタン
+		BACK,							//	バックボタン
+	};
+}

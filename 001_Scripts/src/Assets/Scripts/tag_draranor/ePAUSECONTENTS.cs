@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace draranor
+{
+	public enum ePAUSECONTENTS 
+	{
+		HELP,						//	操作説明
+		OPTION,						//	オプション
+		MAX,					
+	};
+}
