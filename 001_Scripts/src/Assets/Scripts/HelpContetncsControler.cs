@@ -49,7 +49,7 @@ namespace draranor
             ColorType color = GameManager.instance.GetColorType();
             MixType mix = GameManager.instance.GetMixType();
             
-            if (color == ColorType.LIGHT && mix == MixType.MIX)
+            if (color == ColorType.LIGHT && mix == MixType.MIXED)
             {
                 settings = ePUZZLECOLORSETTINGS.MIX_LIGHT;
             }
@@ -57,7 +57,7 @@ namespace draranor
             {
                 settings = ePUZZLECOLORSETTINGS.GRADATION_LIGHT;
             }
-            else if (color == ColorType.COLOR && mix == MixType.MIX)
+            else if (color == ColorType.COLOR && mix == MixType.MIXED)
             {
                 settings = ePUZZLECOLORSETTINGS.MIX_COLOR;
             }

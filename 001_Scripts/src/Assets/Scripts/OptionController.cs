@@ -90,7 +90,7 @@ namespace draranor
                 Btn_SE_On.GetComponent<Collider2D>().enabled = true;
             }
 
-            if (mix == MixType.MIX && color == ColorType.COLOR)
+            if (mix == MixType.MIXED && color == ColorType.COLOR)
             {
                 SelectFlip.transform.position = Btn_MixColor.transform.position;
             }
@@ -100,7 +100,7 @@ namespace draranor
                 SelectFlip.transform.position = Btn_GradationColor.transform.position;
             }
 
-            if (mix == MixType.MIX && color == ColorType.LIGHT)
+            if (mix == MixType.MIXED && color == ColorType.LIGHT)
             {
                 SelectFlip.transform.position = Btn_MixLight.transform.position;
             }
@@ -173,7 +173,7 @@ namespace draranor
                 Btn_SE_On.GetComponent<Collider2D>().enabled = true;
             }
 
-            if (mix == MixType.MIX && color == ColorType.COLOR)
+            if (mix == MixType.MIXED && color == ColorType.COLOR)
             {
                 SelectFlip.transform.position = Btn_MixColor.transform.position;
             }
@@ -183,7 +183,7 @@ namespace draranor
                 SelectFlip.transform.position = Btn_GradationColor.transform.position;
             }
 
-            if (mix == MixType.MIX && color == ColorType.LIGHT)
+            if (mix == MixType.MIXED && color == ColorType.LIGHT)
             {
                 SelectFlip.transform.position = Btn_MixLight.transform.position;
             }

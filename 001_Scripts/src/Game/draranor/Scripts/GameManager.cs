@@ -4,21 +4,6 @@ using System.Collections.Generic;
 
 namespace draranor
 {
-  public enum MixType
-  {
-    INTERPOLATION,
-    ADDITION,
-    GRADATION,
-    MAX,
-  }
-
-  public enum ColorType
-  {
-    COLOR,
-    MONOCHROME,
-    MAX,
-  }
-
   public class GameManager : MonoSingleton<GameManager>
   {
     public string KeyBGM = "BGM";

@@ -214,7 +214,7 @@ namespace draranor {
 
         void SetFrameSprite() {
 
-            if (MonoSingleton<PuzzleManager>.instance.MixType == MixType.HALF) {
+            if (MonoSingleton<PuzzleManager>.instance.MixType == MixType.MIXED) {
                 if (puzzleColor == 3
                 || puzzleColor == 5
                 || puzzleColor == 6) {

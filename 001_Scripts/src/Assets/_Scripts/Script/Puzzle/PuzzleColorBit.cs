@@ -15,7 +15,7 @@ namespace draranor {
 
         public void SetupType(ColorType type) {
 
-            if (type == ColorType.RGB) {
+            if (type == ColorType.LIGHT) {
                 RED     = 0x01;
                 GREEN   = 0x02;
                 BLUE    = 0x04;

@@ -97,7 +97,7 @@ namespace ralvato
 			}
 
 		// オーダー再生する
-		public Handle PlayByOrder (string name, Vector3 position, int id = -1)
+		public Handle PlayByOrder (string name, Vector3 position = default(Vector3), int id = -1)
 			{
 			SEPlayer sePlayer = null;
 			if (OutSEPlayer (name, ref sePlayer) == true) {
@@ -158,7 +158,7 @@ namespace ralvato
 
 		//　ストア再生する
 		// @return ハンドル
-		public Handle Play (string name, Vector3 position, bool playingIgnore = false)
+		public Handle Play (string name, Vector3 position = default(Vector3), bool playingIgnore = false)
 			{
 			SEPlayer sePlayer = null;
 			if (OutSEPlayer (name, ref sePlayer) == true) {

@@ -23,8 +23,8 @@ namespace draranor
     /// パネルのサイズを調整します
     /// </summary>
     [Header("パネルのサイズ")]
-    public int width;                                            // パネル自体のサイズを調整します。
-    public int height;
+    public float width;                                           // パネル自体のサイズを調整します。
+    public float height;
     /// <summary>
     /// パネル同士の間隔を調整できます
     /// </summary>

@@ -18,7 +18,7 @@ namespace draranor
     public void FadeIn(string name, float startVolume, float targetVolume, float fadeSec)
     {
       ralvato.BGMPlayer player = null;
-      if (OutIntroLoop(name, out player))
+      if (OutIntroLoop(name, ref player))
       {
         StartCoroutine(player.FadeIn(startVolume, targetVolume, fadeSec));
       }
@@ -27,7 +27,7 @@ namespace draranor
     public void FadeOut(string name, float startVolume, float targetVolume, float fadeSec)
     {
       ralvato.BGMPlayer player = null;
-      if (OutIntroLoop(name, out player))
+      if (OutIntroLoop(name, ref player))
       {
         StartCoroutine(player.FadeOut(startVolume, targetVolume, fadeSec));
       }
@@ -36,7 +36,7 @@ namespace draranor
     public void FadeOutStop(string name, float fadeSec)
     {
       ralvato.BGMPlayer player = null;
-      if (OutIntroLoop(name, out player))
+      if (OutIntroLoop(name, ref player))
       {
         StartCoroutine(player.FadeOutStop(fadeSec));
       }
@@ -45,7 +45,7 @@ namespace draranor
     public float GetVolume(string name)
     {
       ralvato.BGMPlayer player = null;
-      if (OutIntroLoop(name, out player))
+      if (OutIntroLoop(name, ref player))
       {
         return player.GetVolume();
       }
@@ -80,7 +80,7 @@ namespace draranor
     private AudioSource GetAudioSorce(string name)
     {
       ralvato.BGMPlayer player = null;
-      if (OutIntroLoop(name, out player))
+      if (OutIntroLoop(name, ref player))
       {
         return player.audio;
       }

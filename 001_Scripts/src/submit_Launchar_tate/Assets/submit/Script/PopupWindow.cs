@@ -164,11 +164,11 @@ namespace submit
 
 			switch ((int)PopupUtility.getResult())
 			{
-				case (int)PopupUtility.RESULT.PLAYING :
+				case (int)PopupUtility.RESULT.STAY :
 				{
 					break;
 				}
-				case (int)PopupUtility.RESULT.EXECUTE_REVIEW :
+				case (int)PopupUtility.RESULT.YES :
 				{						// (1)こたえた
 					if (isPressYes)
 					{
@@ -181,7 +181,7 @@ namespace submit
 					PlayerPrefs.SetInt (STATE_KEY, mState);
 					break;
 				}
-				case (int)PopupUtility.RESULT.EXECUTE_LATE :
+				case (int)PopupUtility.RESULT.NO :
 				{					// (2)あとで
 					mIsPopup = false;
 					mState = (int)STATE.LATE_POPUP;
@@ -189,7 +189,7 @@ namespace submit
 					break;
 				}
 				
-				case (int)PopupUtility.RESULT.EXECUTE_FOREVER :
+				case (int)PopupUtility.RESULT.NOT_DISPLAY_NEXT :
 				{				// (3)したくない
 					mIsPopup = false;
 					mState = (int)STATE.NO_POPUP_FOREVER;

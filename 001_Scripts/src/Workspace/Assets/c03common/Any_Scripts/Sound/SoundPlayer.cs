@@ -362,7 +362,7 @@ namespace ralvato
 		}
 
 		// サウンドセッティングを行います。
-		public void Setting(int id)
+		public void Setting(int id = -1)
 		{
 			if(id < 0 || id >= SubSetList.Count) {
 				DefaultVolume = DefaultSetting.Volume;
