@@ -1,0 +1,52 @@
+// シーンを名前で登録する。Unity のシーンファイルの代わりに、コードで組み立てる。
+using UnityEngine;
+
+namespace Player
+{
+	static partial class Scenes
+	{
+		static bool prefabsBuilt;
+
+		public static void Register()
+		{
+			if (!prefabsBuilt)
+			{
+				Prefabs();
+				prefabsBuilt = true;
+			}
+			Host.RegisterScene("Logo", () => { Logo(); B.RunLater(); });
+			Host.RegisterScene("draranor_Game", () => { Game(); B.RunLater(); });
+			Host.RegisterScene("SoundTest", () => { SoundTest(); B.RunLater(); });
+		}
+
+		/// <summary>プレハブ (resources に登録): パズルの六角形、数字 (draranor/Prefabs/Digit)、エフェクト、submit/Prefabs/Fade。</summary>
+		static void Prefabs()
+		{
+			PuzzlePrefabs();
+			EffectPrefabs();
+			WindowPrefabs();
+			SoundPrefabs();
+		}
+
+		/// <summary>画面は 640 x 1136、1 単位 100 ピクセル。盤面はメインカメラ (原点)、GUI は GUI カメラ (x = 100)。</summary>
+		static void Cameras()
+		{
+			GameObject main = B.Go("Main Camera", null, 0, 0, -10);
+			main.tag = "MainCamera";
+			B.Add<Camera>(main).orthographicSize = 5.68f;
+			GameObject gui = B.Go("GUI Camera", null, 100, 0, -10);
+			B.Add<Camera>(gui).orthographicSize = 5.68f;
+		}
+
+		static void Game()
+		{
+			Cameras();
+			// GameManager は PuzzleManager より先に (Start で色の種類を決め、PuzzleManager.Start が読む)
+			B.Add<draranor.GameManager>(B.Go("GameManager"));
+			GameSound();
+			GamePuzzle();
+			GameEffects();
+			GameWindows();
+		}
+	}
+}
