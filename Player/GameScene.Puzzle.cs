@@ -1,6 +1,6 @@
 // draranor_Game の盤面: 六角形のプレハブ (draranor/Prefabs/Puzzle) と感染エフェクトの三角形、PuzzleManager (ドラッグの粒子、
 // 開始とゲームオーバーの波)、ScoreManager とスコアの数字、FeverGuage (ノルマの色と数)、ポーズで止めるもの。
-// 盤面の大きさと位置は PuzzleParameter.json (offset, interval, height, width)。1 単位 100 ピクセル、六角形の段は 0.96。
+// 盤面の大きさと位置は PuzzleParameter.json (offset, interval, height, width)。元のゲームのとおり 1 単位 1 ピクセル (メインカメラの orthographicSize 568)、六角形の段は 96。
 using System.Linq;
 using UnityEngine;
 using draranor;
@@ -42,7 +42,7 @@ namespace Player
 			{
 				SpriteRenderer sp = B.Add<SpriteRenderer>(g);
 				sp.sprite = B.Sprite("hex_blank");
-				B.Add<CircleCollider2D>(g).radius = 0.45f;
+				B.Add<CircleCollider2D>(g).radius = 45f;
 
 				SpriteRenderer inFrame = B.Image("InFrame", g, 0, 0, "hex_frame", 4);
 				SpriteRenderer outFrame = B.Image("OutFrame", g, 0, 0, "hex_outframe", 7);
@@ -52,7 +52,7 @@ namespace Player
 				GameObject trigger = B.Go("InfectionTrigger", g);
 				CircleCollider2D tc = B.Add<CircleCollider2D>(trigger);
 				tc.isTrigger = true;
-				tc.radius = 0.6f;
+				tc.radius = 60f;
 				tc.enabled = false;
 				B.Add<InfectionTrigger>(trigger);
 
@@ -63,7 +63,7 @@ namespace Player
 				GameObject first = B.Image("FirstSprite", manager, 0, 0, "hex_blank", 1).gameObject;
 				GameObject next = B.Image("NextSprite", manager, 0, 0, "hex_blank", 2).gameObject;
 				GameObject effect = B.Go("EffectInfection", manager);
-				EffectInfection infect = B.Add<EffectInfection>(effect, "deleteRandTime", new Vector2(0f, 0.08f), "colorInfectTime", 0.08f);
+				EffectInfection infect = B.Add<EffectInfection>(effect, "deleteRandTime", new Vector2(0f, 0.08f), "colorInfectTime", 0.08f, "triangleArray", new GameObject[0]);	// シリアライズされた配列は空 (null ではない)
 				for (int half = 0; half < 2; half++)
 				{
 					// 上の三角 (頂点が上) と下の三角 (180 度回したもの)、それぞれ 2 段 (1 + 3 個)
@@ -73,8 +73,8 @@ namespace Player
 					for (int j = 0; j < 2; j++)
 						for (int i = 0; i < 2 * j + 1; i++)
 						{
-							float x = (i - j) * 0.24f;
-							float y = sign * (0.36f - j * 0.24f);
+							float x = (i - j) * 24f;
+							float y = sign * (36f - j * 24f);
 							bool down = (i % 2 != 0) != (half == 1);
 							PzTriangle("Triangle", rows, x, y, down ? 180 : 0, half == 0 ? j : 3 - j);
 						}
@@ -93,12 +93,10 @@ namespace Player
 			B.Set(puzzle.GetComponent<Puzzle>(), "param", Resources.Load(PuzzleParamPath) as PuzzleParameter);
 		}
 
-		/// <summary>広がる円の当たり (GameStartCollider / GameOverCollider)。PuzzleManager が原点に置き、半径をピクセルの値で
-		/// 500 / 1000 まで広げるので、0.01 に縮めて盤面の単位 (1 単位 100 ピクセル) に合わせる。普段は遠くで切っておく。</summary>
+		/// <summary>広がる円の当たり (GameStartCollider / GameOverCollider)。PuzzleManager が原点に置き、半径を 500 / 1000 まで広げる。普段は遠くで切っておく。</summary>
 		static CircleCollider2D PzWave<T>(string name) where T : Component
 		{
 			GameObject g = B.Go(name, null, 10000, 0, 0);
-			g.transform.localScale = new Vector3(0.01f, 0.01f, 1);
 			CircleCollider2D c = B.Add<CircleCollider2D>(g);
 			c.isTrigger = true;
 			c.radius = 0;
@@ -126,9 +124,9 @@ namespace Player
 			ScoreManager score = B.Add<ScoreManager>(B.Go("ScoreManager"), "ScoreAnimTimeCurve", PzCurve(0, 0, 1, 1), "ScoreAnimTime", 0.5f);
 
 			// ノルマのゲージ: 盤面の左上の外、上の帯の下 (メインカメラ)。レーザーはここへ飛び、EraseEffect が広がる
-			GameObject gauge = B.Go("FeverGuage", null, -2.3f, 3.6f, 0);
+			GameObject gauge = B.Go("FeverGuage", null, -230f, 360f, 0);
 			SpriteRenderer hex = B.Image("FeverHexsa", gauge, 0, 0, "hex_blank", 10);
-			SpriteRenderer limit = B.Image("Limit", gauge, -0.2f, 0, "hex_blank", 12);
+			SpriteRenderer limit = B.Image("Limit", gauge, -20f, 0, "hex_blank", 12);
 			B.Add<NumberDisplay_Fix>(limit.gameObject, "DigitPrefab", Resources.Load("draranor/Prefabs/Digit") as GameObject, "Rank", 2, "Margin", 0.4f);
 			SpriteRenderer erase = B.Image("EraseEffect", gauge, 0, 0, "hex_blank", 13);
 			erase.enabled = false;

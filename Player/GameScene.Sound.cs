@@ -51,12 +51,7 @@ namespace Player
 		static void GameSound()
 		{
 			SoundManagerTree();
-			// Android のプラグインはこの名前へ送る (AndroidCallbacks)。SoundEnvInterfaceIOS の Awake で残し、再読み込みの複製は消える
-			GameObject env = B.Go(AndroidCallbacks.Target);
-			B.Add<AndroidInterface>(env);
-			B.Add<SoundEnvInterface>(env);
-			B.Add<SoundEnvInterfaceAndroid>(env);
-			B.Add<SoundEnvInterfaceIOS>(env);
+			SoundEnv();
 			B.Add<submit.PopupWindow>(B.Go("PopupWindow"));
 			B.Add<submit.FrameSkipManager>(B.Go("FrameSkipManager"));
 			// GameManager のポーズ明けと GoTitle が戻す BGM の音量
@@ -65,6 +60,16 @@ namespace Player
 				GameManager gm = B.Find<GameManager>("GameManager");
 				if (B.Get<float>(gm, "bgmMasterVol") == 0) B.Set(gm, "bgmMasterVol", 1f);
 			});
+		}
+
+		/// <summary>音の環境。Android のプラグインはこの名前へ送る (AndroidCallbacks)。SoundEnvInterfaceIOS の Awake で残し、後のシーンの複製は消える</summary>
+		static void SoundEnv()
+		{
+			GameObject env = B.Go(AndroidCallbacks.Target);
+			B.Add<AndroidInterface>(env);
+			B.Add<SoundEnvInterface>(env);
+			B.Add<SoundEnvInterfaceAndroid>(env);
+			B.Add<SoundEnvInterfaceIOS>(env);
 		}
 
 		/// <summary>SoundManager (SoundController) の下に BGM (BGMManager) と SE (SEManager、バスグループ Voice, UI, FX)。</summary>
@@ -128,6 +133,9 @@ namespace Player
 			SpriteRenderer logo = B.Image("LogoManager", null, 0, 0, "logo_fennefen");
 			B.Add<submit.LogoManager>(logo.gameObject, "fennefenSprite", B.Sprite("logo_fennefen"), "briverexSprite", B.Sprite("logo_briverex"),
 				"nextSceneName", "draranor_Game", "dispTime", 1f, "fadeoutTime", 0.5f);
+			// 残るもの (SoundManager と音の環境) は起動のここで作る。ゲームのシーンの同じものは複製として消える
+			SoundManagerTree();
+			SoundEnv();
 			// ランチャーのもの: ゲームのシーンでは PauseManager が SoundEnvInterface へ送る (二重に送ると iOS で BGM のミュートが残る)
 			B.Add<submit.sub_OnAppPause>(B.Go("OnAppPause"));
 		}

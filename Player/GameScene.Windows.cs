@@ -1,6 +1,6 @@
 // draranor_Game のウィンドウとゲーム中の GUI: WindowManager と九つのウィンドウ (タイトル、オプション、ランキング、ヘルプ、
 // ポーズ、リザルト、ゲーム、リトライとタイトルの確認ダイアログ)、その中身とボタン、GameGUIController、PauseManager、CopyRight。
-// 全て GUI カメラ (x = 100) の下。ボタンは GUICamera でタップを受ける。ゲーム中のもの (スコア、ポーズ、ヘルプ) は画面の上 1.5 単位。
+// 全て GUI カメラ (x = GuiX) の下。ボタンは GUICamera でタップを受ける。ゲーム中のもの (スコア、ポーズ、ヘルプ) は画面の上 1.5 単位。
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -10,7 +10,7 @@ namespace Player
 {
 	static partial class Scenes
 	{
-		const float WnX = 100f;	// GUI カメラの x
+		const float WnX = GuiX;	// GUI カメラの x
 		static Camera wnCam;
 		static GameObject wnDigit;
 

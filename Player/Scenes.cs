@@ -5,6 +5,7 @@ namespace Player
 {
 	static partial class Scenes
 	{
+		public const float GuiX = 20000f;
 		static bool prefabsBuilt;
 
 		public static void Register()
@@ -28,13 +29,14 @@ namespace Player
 			SoundPrefabs();
 		}
 
-		/// <summary>画面は 640 x 1136、1 単位 100 ピクセル。盤面はメインカメラ (原点)、GUI は GUI カメラ (x = 100)。</summary>
+		/// <summary>画面は 640 x 1136。盤面はメインカメラ (原点、元のゲームのとおり 1 単位 1 ピクセル)、
+		/// GUI は GUI カメラ (x = 20000、1 単位 100 ピクセル) で、盤面の当たりと重ならない。</summary>
 		static void Cameras()
 		{
 			GameObject main = B.Go("Main Camera", null, 0, 0, -10);
 			main.tag = "MainCamera";
-			B.Add<Camera>(main).orthographicSize = 5.68f;
-			GameObject gui = B.Go("GUI Camera", null, 100, 0, -10);
+			B.Add<Camera>(main).orthographicSize = 568f;
+			GameObject gui = B.Go("GUI Camera", null, GuiX, 0, -10);
 			B.Add<Camera>(gui).orthographicSize = 5.68f;
 		}
 

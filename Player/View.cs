@@ -32,7 +32,7 @@ namespace Player
 			WindowManager wm = UnityEngine.Object.FindObjectOfType<WindowManager>();
 			if (wm != null)
 			{
-				var open = WindowFields.Where(f => B.Get<GameObject>(wm, f) != null && B.Get<GameObject>(wm, f).activeSelf);
+				var open = WindowFields.Where(f => B.Get<GameObject>(wm, f) != null && B.Get<GameObject>(wm, f).activeSelf && B.Get<GameObject>(wm, f).GetComponent<GUI_Window>().IsActivate);
 				s.AppendLine("windows open: " + (open.Any() ? string.Join(", ", open) : "none"));
 			}
 			ScoreManager sm = UnityEngine.Object.FindObjectOfType<ScoreManager>();
@@ -77,7 +77,7 @@ namespace Player
 			{
 				foreach (var x in row.OrderBy(x => x.p.transform.position.x))
 				{
-					string cell = x.p.State == Puzzle.PuzzleState.HIDE || !x.p.isActive ? "." : Letter(pm, x.p.PuzzleColor);
+					string cell = !x.p.spRenderer.enabled ? "." : Letter(pm, x.p.PuzzleColor);
 					s.Append(x.i.ToString().PadLeft(3)).Append(cell).Append(' ');
 				}
 				s.AppendLine();

@@ -95,6 +95,7 @@ namespace draranor
     public void ButtonLock()
     {
       button.enabled = false;
+      Help.GetComponent<Collider2D>().enabled = false;
     }
     /// <summary>
     /// ボタンのコライダーをオンにする
@@ -102,6 +103,7 @@ namespace draranor
     public void ButtonUnLock()
     {
       button.enabled = true;
+      Help.GetComponent<Collider2D>().enabled = true;
     }
     /// <summary>
     /// ゲーム開始演出アニメーション開始

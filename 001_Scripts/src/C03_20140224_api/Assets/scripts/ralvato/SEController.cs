@@ -113,7 +113,7 @@ namespace ralvato
 							return new Handle (play.id);
 						}
 					} else if (sePlayer.IntervalSec > 0.0f) {
-					if (sePlayer.IsPlaying () == true && sePlayer.PlayTime >= sePlayer.IntervalSec) {
+					if (sePlayer.IsPlaying () == false || sePlayer.PlayTime >= sePlayer.IntervalSec) {
 						sePlayer.PlayByOrder (position, id);
 						return new Handle (sePlayer.id);
 						}
@@ -180,9 +180,9 @@ namespace ralvato
 			if (OutSEPlayer (name, ref sePlayer) == true) {
 				if (playingIgnore == true && sePlayer.IsPlaying () == true)
 					return null;
-				sePlayer.SetVolume (volume);
 				sePlayer.SetPosition (position);
 				sePlayer.Play ();
+				sePlayer.SetVolume (volume);
 				return new Handle (sePlayer.id);
 				}
 			return null;
@@ -196,9 +196,9 @@ namespace ralvato
 			if (OutSEPlayer (name, ref sePlayer) == true) {
 				if (playingIgnore == true && sePlayer.IsPlaying () == true)
 					return null;
-				sePlayer.SetPitch (pitch);
 				sePlayer.SetPosition (position);
 				sePlayer.Play ();
+				sePlayer.SetPitch (pitch);
 				return new Handle (sePlayer.id);
 				}
 			return null;

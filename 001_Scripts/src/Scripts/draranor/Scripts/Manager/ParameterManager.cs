@@ -23,8 +23,8 @@ namespace draranor
     /// パネルのサイズを調整します
     /// </summary>
     [Header("パネルのサイズ")]
-    public float width;                                           // パネル自体のサイズを調整します。
-    public float height;
+    public int width;                                            // パネル自体のサイズを調整します。
+    public int height;
     /// <summary>
     /// パネル同士の間隔を調整できます
     /// </summary>

@@ -149,7 +149,12 @@ namespace ralvato
 		// ディレイ再生を行います。
 		public void DelayPlay(float delaySec)
 		{
-			if(IsPause() || IsStop()) audio.PlayScheduled(AudioSettings.dspTime + delaySec);
+			if(IsPause() || IsStop()) {
+				if(IsStop()) Reset();
+				audio.PlayScheduled(AudioSettings.dspTime + delaySec);
+				timer = -delaySec;
+				state = STATE.PLAYING;
+			}
 		}
 		
 		// フェードインしながら再生します。（コルーチン）
