@@ -41,6 +41,7 @@ namespace Player
 				case "tap": Touch(ScreenOf(Active(a[1]))); break;
 				case "click": Touch(new Vector2(float.Parse(a[1], Inv), Screen.height - float.Parse(a[2], Inv))); break;
 				case "drag": Drag(a.Skip(1).Select(s => ScreenOf(Hex(int.Parse(s)))).ToArray()); break;
+				case "hold": Drag(a.Skip(1).Select(s => ScreenOf(Hex(int.Parse(s)))).ToArray(), false); break;
 				case "swipe": Swipe(Active(a[1]), a[2]); break;
 				case "cancel": Input.CancelTouch(); Host.Step(); break;
 				case "pause": Host.Broadcast("OnApplicationPause", true); Host.Step(); break;
@@ -93,8 +94,8 @@ namespace Player
 			Host.Step();
 		}
 
-		/// <summary>一つ目に指を置き、順に動かして (間も通って)、離す。</summary>
-		public static void Drag(Vector2[] points)
+		/// <summary>一つ目に指を置き、順に動かして (間も通って)、離す (up が false なら置いたまま: 後の drag、tap、cancel がそこから続く)。</summary>
+		public static void Drag(Vector2[] points, bool up = true)
 		{
 			Input.SetPointer(points[0], true);
 			Host.Step();
@@ -108,6 +109,7 @@ namespace Player
 				}
 				Host.Step();
 			}
+			if (!up) return;
 			Input.SetPointer(points[points.Length - 1], false);
 			Host.Step();
 		}

@@ -1,5 +1,6 @@
 // draranor_Game のエフェクト: 数字のプレハブ (draranor/Prefabs/Digit)、エフェクトのプレハブ、エフェクトのマネージャ
 // (スコア・チェイン・コンボ・ボーナス、消去、フィーバーのレーザー、全消し、レベルアップの波と背景カメラ、タイピング、ノルマ、タッチ、ドラッグ、帯)。
+// 盤面のエフェクトは盤面と同じ 1 単位 1 ピクセル。数字の絵は GUI と同じ 1 単位 100 ピクセルなので、数字と文字は 100 倍した入れ物に置く。
 using System.Linq;
 using UnityEngine;
 using draranor;
@@ -26,6 +27,14 @@ namespace Player
 			B.Add<Renderer>(g).sortingLayerName = layer;	// ParticleSystemRenderer の代わり
 			B.Add<ParticleLayerSetter>(g, "layerName", layer, "orderInLayer", order);
 			return p;
+		}
+
+		/// <summary>ピクセル単位の盤面に 1 単位 100 ピクセルの絵を置く入れ物。</summary>
+		static GameObject FxBox(string name, GameObject parent, float x, float y)
+		{
+			GameObject g = B.Go(name, parent, x, y);
+			g.transform.localScale = new Vector3(100, 100, 1);
+			return g;
 		}
 
 		/// <summary>数字を表示する NumberDisplay (子は数字だけなので、ラベルは兄弟に置く)。</summary>
@@ -56,16 +65,17 @@ namespace Player
 
 			// ComboEffectManager のもの: スコア、コンボ数、コンボボーナス (ScoreEffect)、チェイン、ノルマボーナスと全消しボーナス (NormaBonusEffect)
 			ScoreEffectPrefab("ScoreEffect", null, 0f, new Color(1f, 1f, 1f, 1f));
-			ScoreEffectPrefab("ComboEffect", "ComboText", 0.45f, new Color(1f, 0.9f, 0.3f, 1f));
-			ScoreEffectPrefab("ComboBonusEffect", "BonusText", -0.45f, new Color(0.4f, 1f, 0.6f, 1f));
+			ScoreEffectPrefab("ComboEffect", "ComboText", 45f, new Color(1f, 0.9f, 0.3f, 1f));
+			ScoreEffectPrefab("ComboBonusEffect", "BonusText", -45f, new Color(0.4f, 1f, 0.6f, 1f));
 			B.Prefab(FxPath + "ChainEffect", g =>
 			{
-				NumberDisplay chain = FxNumber("Chain", g, 0, 0.7f, Color.white);
-				B.Image("ChainText", g, 0, 1.1f, null, 20).sortingLayerName = "GUI_1";
+				GameObject body = FxBox("ChainBody", g, 0, 70f);
+				NumberDisplay chain = FxNumber("Chain", body, 0, 0, Color.white);
+				B.Image("ChainText", body, 0, 0.4f, null, 20).sortingLayerName = "GUI_1";
 				B.Add<ChainEffect>(g, "chainDisplay", chain);
 			});
-			NormaBonusEffectPrefab("NormaBonusEffect", "NormaBonusText", 0.8f);
-			NormaBonusEffectPrefab("AllEreseBonusEffect", "AllEreseBonusText", -0.8f);
+			NormaBonusEffectPrefab("NormaBonusEffect", "NormaBonusText", 80f);
+			NormaBonusEffectPrefab("AllEreseBonusEffect", "AllEreseBonusText", -80f);
 
 			// EraseEffectManager のもの: 消えた六角形が広がって消える (FeverGuage の Eraseeffect にも使える)
 			B.Prefab(FxPath + "EraseEffect", g =>
@@ -82,27 +92,27 @@ namespace Player
 					"alphaRange", 1f, "scaleRange", 1f);
 			});
 
-			// FeverEffectManager のもの: ノルマの六角形からゲージへ飛ぶレーザー
+			// FeverEffectManager のもの: ノルマの六角形からゲージへ飛ぶレーザー (ピクセル単位の曲線)
 			B.Prefab(FxPath + "LaserBeam", g =>
 			{
 				B.Add<ParticleSystem>(g);
 				B.Add<Renderer>(g).sortingLayerName = "GUI_1";
 				B.Add<ParticleLayerSetter>(g, "layerName", "GUI_1", "orderInLayer", 10);
-				B.Add<FeverEffectHermitian>(g, "time", 0.6f, "speed", 2f);
+				B.Add<FeverEffectHermitian>(g, "time", 0.6f, "speed", 150f);
 			});
 		}
 
-		/// <summary>数字が浮かんで消える ScoreEffect のプレハブ。label は数字の横の文字 (兄弟)。</summary>
+		/// <summary>数字が浮かんで消える ScoreEffect のプレハブ。label は数字の横の文字 (兄弟)。y と動きはピクセル。</summary>
 		static void ScoreEffectPrefab(string name, string label, float y, Color color)
 		{
 			B.Prefab(FxPath + name, g =>
 			{
-				GameObject score = B.Go("Score", g, 0, y);
+				GameObject score = FxBox("Score", g, 0, y);
 				NumberDisplay number = FxNumber("Number", score, 0, 0, new Color(color.r, color.g, color.b, 0f));
 				if (label != null) B.Image(label, score, -1.1f, 0, null, 20).sortingLayerName = "GUI_1";
 				B.Add<ScoreEffect>(g, "scoreObject", score.transform, "scoreDisplay", number, "scoreDisplayRend", number.GetComponent<SpriteRenderer>(),
 					"moveTimeCurve", FxCurve(0, 0, 1, 1), "moveColorTimeCurve", FxCurve(0, 0, 0.2f, 1, 0.7f, 1, 1, 0),
-					"movetime", 0.8f, "movePosition", new Vector3(0, 0.6f, 0), "defaultPosition", new Vector3(0, y, 0), "moveNumColor", color);
+					"movetime", 0.8f, "movePosition", new Vector3(0, 60f, 0), "defaultPosition", new Vector3(0, y, 0), "moveNumColor", color);
 			});
 		}
 
@@ -111,13 +121,13 @@ namespace Player
 		{
 			B.Prefab(FxPath + name, g =>
 			{
-				GameObject bonus = B.Go("Bonus", g, 0, y);
+				GameObject bonus = FxBox("Bonus", g, 0, y);
 				SpriteRenderer t = B.Image(text, bonus, 0, 0.45f, null, 20);
 				t.sortingLayerName = "GUI_1";
 				NumberDisplay number = FxNumber("Number", bonus, 0, -0.2f, Color.white);
 				B.Add<NormaBonusEffect>(g, "NormaBonusObject", bonus.transform, "NormaBonusDisplay", number, "TextRend", new[] { t },
 					"moveTimeCurve", FxCurve(0, 0, 1, 1), "moveColorTimeCurve", FxCurve(0, 0, 0.2f, 1, 0.8f, 1, 1, 0),
-					"movetime", 1.2f, "movePosition", new Vector3(0, 0.5f, 0), "textColor", new[] { Color.white });
+					"movetime", 1.2f, "movePosition", new Vector3(0, 50f, 0), "textColor", new[] { Color.white });
 			});
 		}
 
@@ -143,7 +153,7 @@ namespace Player
 
 			// フィーバー: レーザーは x - 1000 を飛ぶ (Laser Camera が盤面と同じ画面に映す)
 			GameObject laserCamera = B.Go("Laser Camera", null, -1000, 0, -10);
-			B.Add<Camera>(laserCamera).orthographicSize = 5.68f;
+			B.Add<Camera>(laserCamera).orthographicSize = 568f;
 			GameObject fever = B.Go("FeverEffectManager", main, 0, 0, 10);
 			ParticleSystem feverParticle = FxParticle("FeverParticle", fever, 0, 0, "GUI_1", 10);
 			FxParticle("FeverParticleSub", feverParticle.gameObject, 0, 0, "GUI_1", 11);
@@ -158,7 +168,8 @@ namespace Player
 			B.Add<AllDeleteEffectManager>(allDelete);
 
 			// ノルマ達成の六角形 (二つ目は waitTime 後)。NormaEffect は Start で自分を隠すので、最初はアクティブに置く
-			GameObject norma = B.Go("NormaEffectManager", main, 0, 0, 10);
+			GameObject norma = FxBox("NormaEffectManager", main, 0, 0);
+			norma.transform.localPosition = new Vector3(0, 0, 10);
 			GameObject[] normaAnims = new GameObject[2];
 			for (int i = 0; i < normaAnims.Length; i++)
 			{
@@ -173,16 +184,17 @@ namespace Player
 			B.Add<NormaEffectManager>(norma, "animArray", normaAnims, "waitTime", 0.15f);
 
 			// 背景: Back Camera (背景色が LevelUpEffectBackColor) とレベルアップの波、タイピングの文字
-			GameObject back = B.Go("Back Camera", null, -200, 0, -10);
+			GameObject back = B.Go("Back Camera", null, -3000, 0, -10);
 			Camera backCamera = B.Add<Camera>(back);
-			backCamera.orthographicSize = 5.68f;
+			backCamera.orthographicSize = 568f;
 			backCamera.backgroundColor = new Color(0.02f, 0.04f, 0.08f, 1f);
 			LevelUpEffectBackColor backColor = B.Add<LevelUpEffectBackColor>(back, "lastColor", new Color(0.3f, 0.25f, 0.05f, 1f),
 				"ExtraClor", new Color(0.3f, 0.02f, 0.05f, 1f), "animTime", 1.5f, "exTime", 1f, "state", eBackColorState.Wait,
 				"animCurve", FxCurve(0, 0, 0.3f, 1, 1, 0), "exAnimCurve", FxCurve(0, 0, 1, 1));
 
 			// LevelUpEffectManager の子は全て LevelUpEffect (下から上へ順に波が伝わる)
-			GameObject levelUp = B.Go("LevelUpEffectManager", back, 0, 0, 10);
+			GameObject levelUp = FxBox("LevelUpEffectManager", back, 0, 0);
+			levelUp.transform.localPosition = new Vector3(0, 0, 10);
 			GameObject[] waves = new GameObject[6];
 			for (int i = 0; i < waves.Length; i++)
 			{
@@ -233,10 +245,10 @@ namespace Player
 			B.Later(() =>
 			{
 				// 背景色の演出 (Btn_SwitchExtra が GameManager.ScrollCont を使う)
-				B.Set(B.Find<GameManager>("GameManager"), "ScrollCont", backColor);
+				GameManager gm = B.Find<GameManager>("GameManager");
+				gm.ScrollCont = backColor;
 
 				// レーザーの行き先: フィーバーゲージ (それを映すカメラでの画面位置を、盤面のカメラの座標に)
-				GameManager gm = B.Find<GameManager>("GameManager");
 				FeverGuage guage = gm.FeverGaugeContoroller != null ? gm.FeverGaugeContoroller
 					: Host.AllObjects.Select(o => o.GetComponent<FeverGuage>()).FirstOrDefault(c => c != null);
 				if (guage == null) return;

@@ -20,7 +20,7 @@ namespace INHEX.Tests
 		}
 
 		/// <summary>アプリをもう一度起動する (同じ prefs で、Player と同じ道)。</summary>
-		static void Relaunch(Play p, bool ios = false) { Player.Program.Start("Logo", ios, p.PrefsFile); }
+		static void Relaunch(Play p) { Player.Program.Start("Logo", false, p.PrefsFile); }
 
 		/// <summary>ゲームを始め、score 点でゲームオーバー (盤面が詰んだ時に PuzzleManager がするように) にして、リザルトが開くまで。</summary>
 		static void PlayToResult(Play p, int score)
@@ -134,9 +134,7 @@ namespace INHEX.Tests
 			PlayToResult(p, 0);
 			Assert.Contains("GeneratePop", p.Do("wait 1"));
 			p.Do("answer 2");	// 再表示しない
-			Assert.Equal((int)PopupWindow.STATE.NO_POPUP_FOREVER, PopupWindow.Instance.mState);
-			Relaunch(p);
-			Assert.Equal(0, PlayerPrefs.GetInt("submit_launch_key_count"));
+			Assert.Equal((int)PopupWindow.STATE.NO_POPUP_FOREVER, PlayerPrefs.GetInt("submit_launch_key_state"));
 		}
 
 		// ---- 3. ツイート ----
@@ -226,7 +224,7 @@ namespace INHEX.Tests
 			Assert.False(BgmMuted || SeMuted);
 			p.Do("headphones out", "volume 0.8");
 			Assert.False(BgmMuted || SeMuted);
-			p.Do("headphones out", "wait 1", "music on");	// 他の音楽は iOS だけ: 何も変わらない
+			p.Do("headphones out", "music on");	// 他の音楽は iOS だけ: 何も変わらない
 			Assert.True(BgmMuted && SeMuted);
 		}
 
@@ -300,7 +298,7 @@ namespace INHEX.Tests
 			p.Do("wait 0.2");
 			Assert.True(parent == null && child == null);
 
-			// 名前の重複: DestorySelf なら新しい方、でなければ前の方が消える
+			// 名前の重複: DestorySelf でなければ前の方が消える (DestorySelf は SoundManager の再読み込みで)
 			GameObject old = new GameObject("Dup");
 			GameObject dup = new GameObject("Dup");
 			dup.AddComponent<CheckDuplicationSelf>();

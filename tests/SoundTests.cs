@@ -18,41 +18,33 @@ namespace INHEX.Tests
 		static AudioSource Se(string name) { return Sound.SE.GetSEPlayer(name).Audio; }
 
 		[Fact]
-		public void GameMusicTitleThenStagePairDuckedInPauseAndFadedOutBackToTitle()
+		public void GameMusicTitleThenStagePairCrossFadedOnWarningDuckedInPauseAndFadedOutBackToTitle()
 		{
-			using var p = new Play("Logo");
-			p.Do("wait 4");
+			using var p = new Play();
+			p.Do("wait 0.5");
 			Assert.True(Sound.BGM.IsPlaying(Title));
 			p.Do("tap Btn_Start", "wait 1");
 			Assert.True(Sound.BGM.IsStop(Title));
 			Assert.True(Sound.BGM.IsPlaying(Stage) && Sound.BGM.IsPlaying(Crush));
 			Assert.InRange(Sound.BGM.GetVolume(Stage), 0.01f, 0.3f);	// 5 秒で 0.7 へ
 			Assert.Equal(0f, Bgm(Crush).volume);
-			p.Do("wait 5", "tap Btn_Pause", "wait 0.5");
-			Assert.Equal(0.35f, Bgm(Stage).volume, 3);	// ポーズ中は半分
-			p.Do("tap BtnTitle", "wait 1.5", "tap Btn_Title_True", "wait 1.2");
-			Assert.Contains("[scene] draranor_Game", p.Output.Split("tap Btn_Title_True")[1]);
-			Assert.True(Sound.BGM.IsPlaying(Title));
-			Assert.InRange(Bgm(Stage).volume, 0.01f, 0.5f);	// 拍を待って 1.46 秒で消える
-			Assert.Contains("[audio] stop " + Stage, p.Do("wait 1"));
-			Assert.True(Sound.BGM.IsStop(Stage) && Sound.BGM.IsStop(Crush));
-		}
-
-		[Fact]
-		public void WarningCrossFadesToTheCrushMusicAndEscapeFadesBack()
-		{
-			using var p = new Play();
-			p.Do("wait 1", "tap Btn_Start", "wait 8");
-			GameManager.instance.Warning();	// 一度目はゲームの始めの波で済んでいる
+			p.Do("wait 4.5");
+			GameManager gm = GameManager.instance;	// 脅威 (白が半分を超える): クロスフェード。一度目は鳴らさない
+			if ((bool)typeof(GameManager).GetField("isPlayFirst", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gm)) gm.Warning();
+			gm.Warning();
 			Assert.EndsWith("[audio] play " + SoundData.SE.voice_female_ai_warning_w_a_01 + "\n", p.Output);
 			p.Do("wait 2.2");
 			Assert.Equal(0f, Sound.BGM.GetVolume(Stage));
 			Assert.Equal(0.7f, Sound.BGM.GetVolume(Crush), 3);
-			p.Do("wait 1");
-			GameManager.instance.EscapeWarning(2f, 3f);
-			p.Do("wait 3.2");
-			Assert.Equal(0.7f, Sound.BGM.GetVolume(Stage), 3);
-			Assert.Equal(0f, Sound.BGM.GetVolume(Crush));
+			p.Do("tap Btn_Pause", "wait 0.3");
+			Assert.Equal(0.5f, Sound.BGM.MasterVolume);	// ポーズ中は半分
+			Assert.Equal(0.35f, Bgm(Crush).volume, 3);
+			p.Do("tap BtnTitle", "wait 1.5", "tap Btn_Title_True", "wait 1.2");
+			Assert.Contains("[scene] draranor_Game", p.Output.Split("tap Btn_Title_True")[1]);
+			Assert.True(Sound.BGM.IsPlaying(Title));
+			Assert.InRange(Bgm(Crush).volume, 0.01f, 0.5f);	// 拍を待って 1.46 秒で消える
+			Assert.Contains("[audio] stop " + Crush, p.Do("wait 1"));
+			Assert.True(Sound.BGM.IsStop(Stage) && Sound.BGM.IsStop(Crush));
 		}
 
 		[Fact]

@@ -1453,6 +1453,7 @@ public class PuzzleManager : MonoSingleton<PuzzleManager>{
 		if(feverNum <= 0){
 			MonoSingleton<GameManager>.instance.FeverGaugeContoroller.AddFever(0);
 			isFever = true;
+			FindObjectOfType<NormaEffectManager>().StartEffect();
 		}
 	}
 	
