@@ -97,10 +97,15 @@ namespace UnityEngine
 
 		public bool isPlaying { get { return playing && !paused; } }
 		public bool isPaused { get { return paused; } }
-		public void Play() { playing = true; paused = false; }
-		public void Stop() { playing = false; paused = false; particles.Clear(); }
-		public void Pause() { if (playing) paused = true; }
-		public void Clear() { particles.Clear(); }
+		// 子のパーティクルも一緒に (withChildren)
+		void Each(System.Action<ParticleSystem> act)
+		{
+			foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) act(p);
+		}
+		public void Play() { Each(p => { p.playing = true; p.paused = false; }); }
+		public void Stop() { Each(p => { p.playing = false; p.paused = false; p.particles.Clear(); }); }
+		public void Pause() { Each(p => { if (p.playing) p.paused = true; }); }
+		public void Clear() { Each(p => p.particles.Clear()); }
 
 		// 放出中なら maxParticles まで、今の startColor と startSize で生まれる
 		void Emit()
