@@ -11,14 +11,6 @@ namespace Player
 	{
 		const string FxPath = "draranor/Prefabs/";
 
-		/// <summary>[時間, 値] の組からカーブ。</summary>
-		static AnimationCurve FxCurve(params float[] tv)
-		{
-			Keyframe[] keys = new Keyframe[tv.Length / 2];
-			for (int i = 0; i < keys.Length; i++) keys[i] = new Keyframe(tv[i * 2], tv[i * 2 + 1]);
-			return new AnimationCurve(keys);
-		}
-
 		/// <summary>パーティクル (ParticleSystem とその Renderer、ParticleLayerSetter)。</summary>
 		static ParticleSystem FxParticle(string name, GameObject parent, float x, float y, string layer, int order)
 		{
@@ -88,7 +80,7 @@ namespace Player
 				SpriteRenderer frame = B.Image("Frame", g, 0, 0, "EraseEffectFrame", 6);
 				frame.enabled = false;
 				frame.sortingLayerName = "GUI_1";
-				B.Add<EraseEffect>(g, "frame", frame, "alphaCurve", FxCurve(0, 1, 0.4f, 0), "scaleCurve", FxCurve(0, 1, 0.4f, 1.8f),
+				B.Add<EraseEffect>(g, "frame", frame, "alphaCurve", B.Curve(0, 1, 0.4f, 0), "scaleCurve", B.Curve(0, 1, 0.4f, 1.8f),
 					"alphaRange", 1f, "scaleRange", 1f);
 			});
 
@@ -111,7 +103,7 @@ namespace Player
 				NumberDisplay number = FxNumber("Number", score, 0, 0, new Color(color.r, color.g, color.b, 0f));
 				if (label != null) B.Image(label, score, -1.1f, 0, null, 20).sortingLayerName = "GUI_1";
 				B.Add<ScoreEffect>(g, "scoreObject", score.transform, "scoreDisplay", number, "scoreDisplayRend", number.GetComponent<SpriteRenderer>(),
-					"moveTimeCurve", FxCurve(0, 0, 1, 1), "moveColorTimeCurve", FxCurve(0, 0, 0.2f, 1, 0.7f, 1, 1, 0),
+					"moveTimeCurve", B.Curve(0, 0, 1, 1), "moveColorTimeCurve", B.Curve(0, 0, 0.2f, 1, 0.7f, 1, 1, 0),
 					"movetime", 0.8f, "movePosition", new Vector3(0, 60f, 0), "defaultPosition", new Vector3(0, y, 0), "moveNumColor", color);
 			});
 		}
@@ -126,7 +118,7 @@ namespace Player
 				t.sortingLayerName = "GUI_1";
 				NumberDisplay number = FxNumber("Number", bonus, 0, -0.2f, Color.white);
 				B.Add<NormaBonusEffect>(g, "NormaBonusObject", bonus.transform, "NormaBonusDisplay", number, "TextRend", new[] { t },
-					"moveTimeCurve", FxCurve(0, 0, 1, 1), "moveColorTimeCurve", FxCurve(0, 0, 0.2f, 1, 0.8f, 1, 1, 0),
+					"moveTimeCurve", B.Curve(0, 0, 1, 1), "moveColorTimeCurve", B.Curve(0, 0, 0.2f, 1, 0.8f, 1, 1, 0),
 					"movetime", 1.2f, "movePosition", new Vector3(0, 50f, 0), "textColor", new[] { Color.white });
 			});
 		}
@@ -179,7 +171,7 @@ namespace Player
 			}
 			for (int i = 0; i < normaAnims.Length; i++)
 				B.Add<NormaEffect>(normaAnims[i], "state", eNormaEffectState.Wait, "nextAnim", i + 1 < normaAnims.Length ? normaAnims[i + 1] : null,
-					"animCurveScale", FxCurve(0, 0, 0.3f, 1, 0.8f, 1.2f), "animCurveRotation", FxCurve(0, 0, 0.8f, 1),
+					"animCurveScale", B.Curve(0, 0, 0.3f, 1, 0.8f, 1.2f), "animCurveRotation", B.Curve(0, 0, 0.8f, 1),
 					"firstColor", Color.white, "lastColor", new Color(1f, 1f, 1f, 0f), "animTime", 0.8f);
 			B.Add<NormaEffectManager>(norma, "animArray", normaAnims, "waitTime", 0.15f);
 
@@ -190,7 +182,7 @@ namespace Player
 			backCamera.backgroundColor = new Color(0.02f, 0.04f, 0.08f, 1f);
 			LevelUpEffectBackColor backColor = B.Add<LevelUpEffectBackColor>(back, "lastColor", new Color(0.3f, 0.25f, 0.05f, 1f),
 				"ExtraClor", new Color(0.3f, 0.02f, 0.05f, 1f), "animTime", 1.5f, "exTime", 1f, "state", eBackColorState.Wait,
-				"animCurve", FxCurve(0, 0, 0.3f, 1, 1, 0), "exAnimCurve", FxCurve(0, 0, 1, 1));
+				"animCurve", B.Curve(0, 0, 0.3f, 1, 1, 0), "exAnimCurve", B.Curve(0, 0, 1, 1));
 
 			// LevelUpEffectManager の子は全て LevelUpEffect (下から上へ順に波が伝わる)
 			GameObject levelUp = FxBox("LevelUpEffectManager", back, 0, 0);
@@ -204,7 +196,7 @@ namespace Player
 			}
 			for (int i = 0; i < waves.Length; i++)
 				B.Add<LevelUpEffect>(waves[i], "nextAnimation", i + 1 < waves.Length ? new[] { waves[i + 1] } : new GameObject[0],
-					"state", eBackGroundState.Wait, "nextAnimationTime", 0.12f, "animTime", 0.8f, "animCurve", FxCurve(0, 0, 0.3f, 1, 1, 0),
+					"state", eBackGroundState.Wait, "nextAnimationTime", 0.12f, "animTime", 0.8f, "animCurve", B.Curve(0, 0, 0.3f, 1, 1, 0),
 					"levelUpAnimTime", 1.5f);
 			ParticleSystem levelUpParticle = FxParticle("LevelUpParticle", back, 0, 0, "GUI_1", 0);
 			levelUpParticle.transform.localPosition = new Vector3(0, 0, 10);

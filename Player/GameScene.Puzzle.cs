@@ -13,14 +13,6 @@ namespace Player
 		const string TrianglePath = "draranor/Prefabs/InfectTriangle";
 		const string PuzzleParamPath = "draranor/Parameters/PuzzleParameter";
 
-		/// <summary>[時間, 値] の組からカーブ。</summary>
-		static AnimationCurve PzCurve(params float[] tv)
-		{
-			Keyframe[] keys = new Keyframe[tv.Length / 2];
-			for (int i = 0; i < keys.Length; i++) keys[i] = new Keyframe(tv[i * 2], tv[i * 2 + 1]);
-			return new AnimationCurve(keys);
-		}
-
 		/// <summary>感染エフェクトの三角形一つ (InfectVertices は id の順に色を変える)。</summary>
 		static GameObject PzTriangle(string name, GameObject parent, float x, float y, float angle, int id)
 		{
@@ -84,9 +76,9 @@ namespace Player
 
 				B.Add<Puzzle>(g, "spRenderer", sp, "effectInfect", im,
 					"inFrameRenderer", inFrame, "outFrameRenderer", outFrame,
-					"maxScaleTime", 0.3f, "scaleCurve", PzCurve(0, 1, 0.1f, 1.2f, 0.3f, 1),
+					"maxScaleTime", 0.3f, "scaleCurve", B.Curve(0, 1, 0.1f, 1.2f, 0.3f, 1),
 					"visibleTime", 0.25f, "disableTime", 0.25f,
-					"blinkCurve", PzCurve(0, 1, 0.25f, 0.3f, 0.5f, 1), "outFrameBlinkCurve", PzCurve(0, 1, 0.25f, 0.2f, 0.5f, 1));
+					"blinkCurve", B.Curve(0, 1, 0.25f, 0.3f, 0.5f, 1), "outFrameBlinkCurve", B.Curve(0, 1, 0.25f, 0.2f, 0.5f, 1));
 				B.Add<Infection>(g);
 			});
 			// パラメータ (その PuzzlePrefab はこのプレハブなので、登録の後で読む)
@@ -121,7 +113,7 @@ namespace Player
 			B.Add<PauseScript>(board);
 
 			// スコア (数字は GameGUIController の Score の下、無ければ画面の上に: 後で)
-			ScoreManager score = B.Add<ScoreManager>(B.Go("ScoreManager"), "ScoreAnimTimeCurve", PzCurve(0, 0, 1, 1), "ScoreAnimTime", 0.5f);
+			ScoreManager score = B.Add<ScoreManager>(B.Go("ScoreManager"), "ScoreAnimTimeCurve", B.Curve(0, 0, 1, 1), "ScoreAnimTime", 0.5f);
 
 			// ノルマのゲージ: 盤面の左上の外、上の帯の下 (メインカメラ)。レーザーはここへ飛び、EraseEffect が広がる
 			GameObject gauge = B.Go("FeverGuage", null, -230f, 360f, 0);
@@ -133,8 +125,8 @@ namespace Player
 			erase.sharedMaterial = new Material("FeverGuageErase");
 			SpriteRenderer frame = B.Image("Frame", erase.gameObject, 0, 0, "hex_frame", 14);
 			frame.enabled = false;
-			EraseEffect eraseEffect = B.Add<EraseEffect>(erase.gameObject, "frame", frame, "alphaCurve", PzCurve(0, 1, 0.5f, 0),
-				"scaleCurve", PzCurve(0, 1, 0.5f, 1.8f), "alphaRange", 1f, "scaleRange", 1f);
+			EraseEffect eraseEffect = B.Add<EraseEffect>(erase.gameObject, "frame", frame, "alphaCurve", B.Curve(0, 1, 0.5f, 0),
+				"scaleCurve", B.Curve(0, 1, 0.5f, 1.8f), "alphaRange", 1f, "scaleRange", 1f);
 			FeverGuage feverGuage = B.Add<FeverGuage>(gauge, "feverSprite", B.Sprite("fever_guage"), "Eraseeffect", eraseEffect,
 				"limitDisplay", limit.GetComponent<NumberDisplay_Fix>(), "FeverHexsa", hex);
 			foreach (SpriteRenderer r in gauge.GetComponentsInChildren<SpriteRenderer>(true)) r.sortingLayerName = "GUI_1";

@@ -20,7 +20,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<(Type, string, int), MethodInfo> methodCache = new Dictionary<(Type, string, int), MethodInfo>();
 		static string pendingScene;
-		static bool inEndOfFrame;
 
 		/// <summary>true の間に作る GameObject はプレハブ (アセット): シーンに入らず、メッセージも受けない。</summary>
 		public static bool BuildingAssets;
