@@ -4,7 +4,6 @@
 // (22 の隣は 16 17 18 21 23 27、17 の隣は 11 12 13 16 18 22、12 の隣は 6 7 8 11 13 17、縦の列は 0 5 10 ... のように 5 おき)。
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using draranor;
 using Xunit;
@@ -16,17 +15,8 @@ namespace INHEX.Tests
 		const int R = 1, B = 2, Y = 4, M = 3, O = 5, G = 6, W = 7;	// 色の種類 COLOR (赤 青 黄) のビット
 		static readonly string Title = SoundData.BGM.m00_title_electro_intro_loop_sus, Stage = SoundData.BGM.m01_stage_electro_intro_loop_sus;
 
-		static FieldInfo Field(object o, string n)
-		{
-			for (Type t = o.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(n, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (f != null) return f;
-			}
-			throw new MissingFieldException(n);
-		}
-		static T Get<T>(object o, string n) { return (T)Field(o, n).GetValue(o); }
-		static void Set(object o, string n, object v) { Field(o, n).SetValue(o, v); }
+		static T Get<T>(object o, string n) { return Player.B.Get<T>(o, n); }
+		static void Set(object o, string n, object v) { Player.B.Set(o, n, v); }
 
 		static PuzzleManager Pm { get { return PuzzleManager.instance; } }
 		static Puzzle[] Hexes { get { return Player.View.Puzzles(); } }

@@ -1,7 +1,6 @@
 // ウィンドウの仕事のテスト: タイトルのスライダー、オプション、ヘルプ、ランキング、ポーズ、リトライ、タイトルへ、リザルト。
 // 規則: ScoreManager.GetRank のしきい値、WindowManager のウィンドウの積み重ね、PageController の一周、PlayerPrefs から読み戻す設定。
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using draranor;
 using Xunit;
@@ -23,15 +22,7 @@ namespace INHEX.Tests
 			});
 		}
 
-		static T Get<T>(object o, string name)
-		{
-			for (System.Type t = o.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (f != null) return (T)f.GetValue(o);
-			}
-			throw new System.MissingFieldException(name);
-		}
+		static T Get<T>(object o, string name) { return Player.B.Get<T>(o, name); }
 
 		static WindowManager Wm { get { return Object.FindObjectOfType<WindowManager>(); } }
 		static float Y(string path) { return Go(path).transform.localPosition.y; }
