@@ -139,6 +139,7 @@ namespace Player
 			if (v is string str) return "\"" + str + "\"";
 			if (v is Vector3 v3) return "(" + F(v3.x) + ", " + F(v3.y) + ", " + F(v3.z) + ")";
 			if (v is Vector2 v2) return "(" + F(v2.x) + ", " + F(v2.y) + ")";
+			if (v is Bounds bd) return "(center " + Format(bd.center) + ", size " + Format(bd.size) + ")";
 			if (v is Color c) return "(" + F(c.r) + ", " + F(c.g) + ", " + F(c.b) + ", " + F(c.a) + ")";
 			if (v is IEnumerable e && !(v is string))
 			{
