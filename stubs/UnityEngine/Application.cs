@@ -10,8 +10,6 @@ namespace UnityEngine
 		/// <summary>ホストが決める (Player は Android、--ios で IPhonePlayer)。</summary>
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 
-		public static string loadedLevelName { get { return Host.SceneName; } }
-
 		/// <summary>次のフレームの初めにシーンを読み込む。</summary>
 		public static void LoadLevel(string name) { Host.RequestScene(name); }
 
@@ -31,10 +29,9 @@ namespace UnityEngine
 			waiting.Add(this);
 		}
 
-		/// <summary>false の間は読み込みを 0.9 で止めておく。true になった次のフレームでシーンが変わる。</summary>
+		/// <summary>false の間は読み込みを止めておく。true になった次のフレームでシーンが変わる。</summary>
 		public bool allowSceneActivation { get; set; } = true;
 		public bool isDone { get; private set; }
-		public float progress { get { return isDone ? 1f : 0.9f; } }
 
 		internal static void Poll()
 		{
@@ -51,7 +48,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine("[log] " + message); }
-		public static void LogWarning(object message) { Console.WriteLine("[warning] " + message); }
 		public static void LogError(object message) { Console.WriteLine("[error] " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception e) { Console.WriteLine("[exception] " + e); }

@@ -10,7 +10,7 @@ namespace UnityEngine
 
 		public static Camera main
 		{
-			get { return (Camera)Host.FindAll(typeof(Camera)).FirstOrDefault(c => ((Camera)c).enabled && ((Camera)c).CompareTag("MainCamera")); }
+			get { return Host.FindAll(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera"); }
 		}
 
 		float UnitsPerPixel { get { return orthographicSize * 2f / Screen.height; } }

@@ -45,8 +45,6 @@ namespace UnityEngine
 			if (before != activeInHierarchy) Host.ActiveChanged(this, !before);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }

@@ -81,7 +81,7 @@ namespace UnityEngine
 					else if (c is MonoBehaviour mb && c.awoken)
 					{
 						if (mb.enabled) Call(mb, "OnDisable");
-						StopCoroutines(mb, null);
+						StopCoroutines(mb);
 					}
 				}
 			}
@@ -149,16 +149,16 @@ namespace UnityEngine
 		// ---- コルーチン ----
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine co = new Coroutine { owner = owner, routine = routine, method = routine.GetType().Name };
+			Coroutine co = new Coroutine { owner = owner, routine = routine };
 			coroutines.Add(co);
 			Advance(co);
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string method)
+		static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine co in coroutines)
-				if (co.owner == (object)owner && (method == null || co.method.Contains("<" + method + ">"))) co.done = true;
+				if (co.owner == (object)owner) co.done = true;
 		}
 
 		static void Advance(Coroutine co)
@@ -229,7 +229,7 @@ namespace UnityEngine
 			{
 				if (mb.enabled && mb.owner.activeInHierarchy) Call(mb, "OnDisable");
 				Call(mb, "OnDestroy");
-				StopCoroutines(mb, null);
+				StopCoroutines(mb);
 			}
 			c.destroyed = true;
 			if (c is MonoBehaviour b) behaviours.Remove(b);
@@ -237,7 +237,6 @@ namespace UnityEngine
 
 		// ---- シーン ----
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
-		public static bool HasScene(string name) { return scenes.ContainsKey(name); }
 
 		internal static void RequestScene(string name) { pendingScene = name; }
 

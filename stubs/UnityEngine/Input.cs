@@ -7,7 +7,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get; private set; }
 		public static float time { get; private set; }
-		public static int frameCount { get { return Host.FrameCount; } }
 
 		internal static void BeginFrame(float dt)
 		{
@@ -68,7 +67,6 @@ namespace UnityEngine
 		}
 		/// <summary>OS がタッチを取り消す。次のフレームで Canceled、指は離れたことになる (Up は来ない)。</summary>
 		public static void CancelTouch() { nextCancel = true; }
-		public static bool PointerHeld { get { return nextHeld; } }
 
 		internal static void BeginFrame()
 		{

@@ -9,7 +9,6 @@ namespace UnityEngine
 		float ey;
 		float ez;
 
-		public static Quaternion identity { get { return new Quaternion(); } }
 
 		public static Quaternion Euler(float x, float y, float z)
 		{

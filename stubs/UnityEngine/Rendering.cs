@@ -25,7 +25,6 @@ namespace UnityEngine
 			floats = new Dictionary<string, float>(source.floats);
 		}
 		public void SetFloat(string property, float value) { floats[property] = value; }
-		public float GetFloat(string property) { return floats.TryGetValue(property, out float v) ? v : 0f; }
 	}
 
 	public class Renderer : Component
@@ -140,20 +139,16 @@ namespace UnityEngine
 
 		public Animator() { all.Add(this); }
 
-		public string LastState { get; private set; }
-
-		public void SetTrigger(string name) { PlayState(name); }
+		public void SetTrigger(string name) { PlayState(); }
 		public void SetBool(string name, bool value)
 		{
 			if (bools.TryGetValue(name, out bool old) && old == value) return;
 			bools[name] = value;
-			PlayState(name + "=" + value);
+			PlayState();
 		}
-		public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
 
-		void PlayState(string state)
+		void PlayState()
 		{
-			LastState = state;
 			running = true;
 			startFrame = Host.FrameCount;
 			stateTime = -1f;

@@ -102,11 +102,6 @@ namespace UnityEngine
 			get { return new Vector3(0, 0, WorldAngle); }
 			set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
 		}
-		public Vector3 localEulerAngles
-		{
-			get { return new Vector3(0, 0, angle); }
-			set { angle = value.z; }
-		}
 		public void Rotate(Vector3 euler) { angle += euler.z; }
 		public void Rotate(float x, float y, float z) { angle += z; }
 	}
