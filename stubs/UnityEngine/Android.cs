@@ -1,7 +1,7 @@
 // Android の Java 側の代役 (stand-in): Java のプラグインも端末もここには無いので、ゲームのスクリプト
 // (TwitterUtility, AndroidInterface) が呼ぶ所だけを書き、呼び出しを "[android] CALL(args)" と表示する。
 // GetStatic<AndroidJavaObject> と Call<AndroidJavaObject> は新しい代役のオブジェクトを返す。
-// RuntimePlatform もここに置く (ゲームが名指しする Android, IPhonePlayer と、エディタ等の値)。
+// RuntimePlatform もここに置く (ゲームが名指しする Android と IPhonePlayer)。
 using System;
 using System.Globalization;
 using System.Linq;
@@ -10,14 +10,8 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor,
-		OSXPlayer,
-		WindowsPlayer,
-		WindowsEditor,
-		IPhonePlayer,
 		Android,
-		LinuxPlayer,
-		LinuxEditor,
+		IPhonePlayer,
 	}
 
 	public class AndroidJavaObject : IDisposable

@@ -6,12 +6,8 @@ namespace UnityEngine
 {
 	public enum WrapMode
 	{
-		Default = 0,
-		Once = 1,
-		Clamp = 1,
-		Loop = 2,
-		PingPong = 4,
-		ClampForever = 8
+		Default,
+		Loop,
 	}
 
 	public struct Keyframe
@@ -30,27 +26,16 @@ namespace UnityEngine
 	{
 		Keyframe[] points;
 
-		// Before the first key and after the last: Loop and PingPong repeat the keys' time range, the others hold the end value.
+		// Before the first key and after the last: Loop repeats the keys' time range, Default holds the end value.
 		public WrapMode preWrapMode;
 		public WrapMode postWrapMode;
 
+		// キーは時間の順に並べて持つ
 		public AnimationCurve(params Keyframe[] keys)
 		{
-			this.keys = keys;
+			points = (Keyframe[])keys.Clone();
+			Array.Sort(points, (p, q) => p.time.CompareTo(q.time));
 		}
-
-		// A copy, sorted by time.
-		public Keyframe[] keys
-		{
-			get { return (Keyframe[])points.Clone(); }
-			set
-			{
-				points = value == null ? new Keyframe[0] : (Keyframe[])value.Clone();
-				Array.Sort(points, (p, q) => p.time.CompareTo(q.time));
-			}
-		}
-
-		public int length { get { return points.Length; } }
 
 		public float Evaluate(float t)
 		{
@@ -92,11 +77,6 @@ namespace UnityEngine
 			if (mode == WrapMode.Loop)
 			{
 				return start + u;
-			}
-			if (mode == WrapMode.PingPong)
-			{
-				float n = (float)Math.Floor((t - start) / span);
-				return ((int)n % 2 == 0) ? start + u : start + span - u;
 			}
 			return t;
 		}
