@@ -295,7 +295,7 @@ namespace UnityEngine
 
 			foreach (MonoBehaviour b in behaviours.ToArray())
 			{
-				if (b.started || !b.awoken || b.destroyed || !b.enabled || !b.owner.activeInHierarchy) continue;
+				if (b.started || !b.awoken || b.destroyed || !b.enabled || !b.owner.activeInHierarchy || Doomed(b)) continue;
 				b.started = true;
 				Call(b, "Start");
 			}
@@ -317,6 +317,19 @@ namespace UnityEngine
 			}
 			Input.EndFrame();
 			FrameCount++;
+		}
+
+		/// <summary>このフレームの終わりに破棄されるもの (Awake で Destroy された重複など) は Start を受けない。</summary>
+		static bool Doomed(Component c)
+		{
+			foreach (var pair in destroyQueue)
+			{
+				if (pair.Value > Time.time + 1e-5f) continue;
+				if (pair.Key == (object)c) return true;
+				for (Transform t = c.transform; t != null; t = t.parent)
+					if (pair.Key == (object)t.gameObject) return true;
+			}
+			return false;
 		}
 
 		static void ForEachEnabled(string message)
