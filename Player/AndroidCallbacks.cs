@@ -1,5 +1,5 @@
-// Android の Java プラグインの代役: 端末のできごと (ヘッドホンの抜き差し、音量ボタン) を、プラグインが
-// UnitySendMessage でするように、音の環境のオブジェクトのコールバック (SoundEnvInterfaceAndroid) へ送る。
+// Android の Java プラグインの代役: プラグインが UnitySendMessage でするように、音の環境のオブジェクト
+// (AndroidInterface と SoundEnvInterfaceAndroid を持つ) のメソッドを呼ぶ (レビューの答え、ヘッドホン、音量ボタン)。
 using System;
 using UnityEngine;
 
@@ -7,20 +7,15 @@ namespace Player
 {
 	static class AndroidCallbacks
 	{
-		/// <summary>プラグインが送る先 (AndroidInterface と SoundEnvInterfaceAndroid を持つオブジェクト)。</summary>
+		/// <summary>プラグインが送る先の名前。</summary>
 		public const string Target = "SoundEnvInterface";
 
-		/// <summary>what: "headphones in", "headphones out", "volume"。</summary>
-		public static void Send(string what)
+		public static void Send(string method, string value = "")
 		{
-			string method = what == "headphones in" ? "OnHeadPhonePluggedIn"
-				: what == "headphones out" ? "OnHeadPhonePluggedOut"
-				: what == "volume" ? "OnVolumeButtonPressed"
-				: throw new ArgumentException("no Android callback for " + what);
 			GameObject g = GameObject.Find(Target);
 			if (g == null) throw new ArgumentException("no object " + Target + " in the scene");
-			Console.WriteLine("[android] UnitySendMessage(" + Target + ", " + method + ")");
-			g.SendMessage(method, "");
+			Console.WriteLine("[android] UnitySendMessage(" + Target + ", " + method + ", " + value + ")");
+			g.SendMessage(method, value);
 		}
 	}
 }

@@ -46,7 +46,7 @@ namespace Player
 				case "cancel": Input.CancelTouch(); Host.Step(); break;
 				case "pause": Host.Broadcast("OnApplicationPause", true); Host.Step(); break;
 				case "resume": Host.Broadcast("OnApplicationPause", false); Host.Step(); break;
-				case "answer": Android("SetResult", a[1]); Host.Step(); break;
+				case "answer": AndroidCallbacks.Send("SetResult", a[1]); Host.Step(); break;
 				case "headphones": Headphones(a[1] == "in"); break;
 				case "volume": Volume(float.Parse(a[1], Inv)); break;
 				case "music": Music(a[1] == "on"); break;
@@ -129,27 +129,19 @@ namespace Player
 			Host.Step();
 		}
 
-		/// <summary>Android のプラグインがするように、AndroidInterface のオブジェクトへ送る。</summary>
-		static void Android(string method, string value)
-		{
-			AndroidInterface ai = UnityEngine.Object.FindObjectOfType<AndroidInterface>();
-			if (ai == null) throw new ArgumentException("no AndroidInterface in the scene");
-			ai.gameObject.SendMessage(method, value);
-		}
-
 		static bool IOS { get { return Application.platform == RuntimePlatform.IPhonePlayer; } }
 
 		static void Headphones(bool plugged)
 		{
 			if (IOS) NativeStandIn.SetHeadphones(plugged);
-			else AndroidCallback(plugged ? "headphones in" : "headphones out");
+			else AndroidCallbacks.Send(plugged ? "OnHeadPhonePluggedIn" : "OnHeadPhonePluggedOut");
 			Host.Step();
 		}
 
 		static void Volume(float v)
 		{
 			if (IOS) NativeStandIn.SetVolume(v);
-			else AndroidCallback("volume");
+			else AndroidCallbacks.Send("OnVolumeButtonPressed");
 			Host.Step();
 		}
 
@@ -158,12 +150,6 @@ namespace Player
 			if (IOS) NativeStandIn.SetMusicPlaying(on);
 			else Console.WriteLine("?? other music is watched on iOS only");
 			Host.Step();
-		}
-
-		/// <summary>Android のプラグインのコールバック (ヘッドホン、音量ボタン)。</summary>
-		static void AndroidCallback(string what)
-		{
-			AndroidCallbacks.Send(what);
 		}
 	}
 }

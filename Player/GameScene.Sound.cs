@@ -54,12 +54,6 @@ namespace Player
 			SoundEnv();
 			B.Add<submit.PopupWindow>(B.Go("PopupWindow"));
 			B.Add<submit.FrameSkipManager>(B.Go("FrameSkipManager"));
-			// GameManager のポーズ明けと GoTitle が戻す BGM の音量
-			B.Later(() =>
-			{
-				GameManager gm = B.Find<GameManager>("GameManager");
-				if (B.Get<float>(gm, "bgmMasterVol") == 0) B.Set(gm, "bgmMasterVol", 1f);
-			});
 		}
 
 		/// <summary>音の環境。Android のプラグインはこの名前へ送る (AndroidCallbacks)。SoundEnvInterfaceIOS の Awake で残し、後のシーンの複製は消える</summary>

@@ -44,7 +44,8 @@ namespace Player
 		{
 			Cameras();
 			// GameManager は PuzzleManager より先に (Start で色の種類を決め、PuzzleManager.Start が読む)
-			B.Add<draranor.GameManager>(B.Go("GameManager"));
+			// bgmMasterVol: ポーズ明けと GoTitle が戻す BGM の音量
+			B.Add<draranor.GameManager>(B.Go("GameManager"), "bgmMasterVol", 1f);
 			GameSound();
 			GamePuzzle();
 			GameEffects();
