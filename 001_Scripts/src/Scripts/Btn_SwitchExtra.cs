@@ -5,6 +5,7 @@ namespace draranor
 	public class Btn_SwitchExtra : MonoBehaviour {
 		
 		void OnTap(){
+			if(!MonoSingleton<GameManager>.instance.GetExtraRelese()) return;
 			if(MonoSingleton<GameManager>.instance.IsExtraStage){
 				MonoSingleton<GameManager>.instance.ScrollCont.StartExtraAnimationBack();
 			}else{

@@ -162,6 +162,7 @@ namespace draranor
       }
       MonoSingleton<PauseManager>.instance.UnLock();
       UIController.StartAnimStart();
+      MonoSingleton<TypingEffectManager>.instance.StartGame();
       UIController.ButtonUnLock();
       CopyRight.SetActive(false);
 
@@ -184,6 +185,7 @@ namespace draranor
       ScoreManager.instance.SaveScore();
       UIController.ButtonLock();
       UIController.EndAnimStart();
+      MonoSingleton<TypingEffectManager>.instance.EndGame();
       MonoSingleton<PauseManager>.instance.Lock();
       Sound.SE.StopByOrder(SoundData.SE.voice_female_ai_warning_w_a_01, -1);
       Sound.SE.PlayByOrder(SoundData.SE.voice_female_ai_signal_lost_w_a_01, Vector2.zero, -1);
@@ -209,6 +211,7 @@ namespace draranor
       isPlayFirst = true;
       UIController.ButtonUnLock();
       UIController.StartAnimStart();
+      MonoSingleton<TypingEffectManager>.instance.StartGame();
       EscapeWarning(1f, 1f);
 
       MonoSingleton<FeverEffectManager>.instance.StopEffect();
