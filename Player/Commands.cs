@@ -71,15 +71,15 @@ namespace Player
 			return puzzles[index].gameObject;
 		}
 
-		/// <summary>そのもの (の当たり) が映っているカメラでの画面座標。</summary>
-		public static Vector2 ScreenOf(GameObject g)
+		/// <summary>そのもの (の当たり) が映っているカメラでの画面座標 (at があれば、そのカメラでの at の画面座標)。</summary>
+		public static Vector2 ScreenOf(GameObject g, Vector3? at = null)
 		{
 			Collider2D col = g.GetComponent<Collider2D>();
 			Vector3 world = col != null ? (Vector3)col.bounds.center : g.transform.position;
 			foreach (Camera cam in UnityEngine.Object.FindObjectsOfType<Camera>())
 			{
 				Vector3 s = cam.WorldToScreenPoint(world);
-				if (s.x >= 0 && s.x <= Screen.width && s.y >= 0 && s.y <= Screen.height) return s;
+				if (s.x >= 0 && s.x <= Screen.width && s.y >= 0 && s.y <= Screen.height) return cam.WorldToScreenPoint(at ?? world);
 			}
 			throw new ArgumentException(g.name + " is on no camera");
 		}
@@ -114,18 +114,21 @@ namespace Player
 			Host.Step();
 		}
 
+		/// <summary>当たりの幅の八割を横切る (縮めて描かれた窓でも指は当たりの中で離れる)。</summary>
 		static void Swipe(GameObject g, string dir)
 		{
-			Vector2 p = ScreenOf(g);
 			float dx = dir == "left" ? -1 : dir == "right" ? 1 : throw new ArgumentException("left or right");
+			BoxCollider2D box = g.GetComponent<BoxCollider2D>() ?? throw new ArgumentException(g.name + " has no area to swipe");
+			Vector3 half = new Vector3(dx * 0.4f * box.size.x * box.transform.lossyScale.x, 0, 0);
+			Vector2 p = ScreenOf(g, box.bounds.center - half), q = ScreenOf(g, box.bounds.center + half);
 			Input.SetPointer(p, true);
 			Host.Step();
 			for (int k = 1; k <= 8; k++)
 			{
-				Input.SetPointer(p + new Vector2(dx * 30 * k, 0), true);
+				Input.SetPointer(Vector2.Lerp(p, q, k / 8f), true);
 				Host.Step();
 			}
-			Input.SetPointer(p + new Vector2(dx * 240, 0), false);
+			Input.SetPointer(q, false);
 			Host.Step();
 		}
 

@@ -176,6 +176,8 @@ namespace INHEX.Tests
 			Assert.Equal(-0.4f, Y("Pause/Window"), 3);
 			Assert.Equal(0.5f, Sound.BGM.MasterVolume, 3);
 			Assert.Equal((true, "btn_pause_on"), (Go("Pause/Content_Help").activeSelf, Sprite("Btn_Pause")));
+			p.Do("swipe HelpSwipe left");	// 0.8 倍のヘルプもスワイプでめくれる
+			Assert.Equal(3, Page("Pause"));
 
 			p.Do("tap Btn_ChangeContents_Option", "tap Btn_ChangeDropSettings_MixColor", "wait 0.2");
 			Assert.Equal((true, false, true), (Go("Pause/Content_Option").activeSelf, Go("Pause/Content_Help").activeSelf, Go("Select_Option").activeSelf));
