@@ -118,9 +118,10 @@ namespace Player
 		static void Swipe(GameObject g, string dir)
 		{
 			float dx = dir == "left" ? -1 : dir == "right" ? 1 : throw new ArgumentException("left or right");
-			BoxCollider2D box = g.GetComponent<BoxCollider2D>() ?? throw new ArgumentException(g.name + " has no area to swipe");
-			Vector3 half = new Vector3(dx * 0.4f * box.size.x * box.transform.lossyScale.x, 0, 0);
-			Vector2 p = ScreenOf(g, box.bounds.center - half), q = ScreenOf(g, box.bounds.center + half);
+			Collider2D col = g.GetComponent<Collider2D>() ?? throw new ArgumentException(g.name + " has no area to swipe");
+			Bounds b = col.bounds;
+			Vector3 half = new Vector3(dx * 0.4f * b.size.x, 0, 0);
+			Vector2 p = ScreenOf(g, b.center - half), q = ScreenOf(g, b.center + half);
 			Input.SetPointer(p, true);
 			Host.Step();
 			for (int k = 1; k <= 8; k++)

@@ -30,10 +30,12 @@ namespace UnityEngine
 		/// <summary>点 p から最も近い、この形の上の点。</summary>
 		internal virtual Vector2 Closest(Vector2 p) { return Center; }
 		internal virtual float Reach { get { return 0; } }
+		/// <summary>世界座標での形の幅と高さの半分 (円は半径)。</summary>
+		internal virtual Vector2 Extents { get { return new Vector2(Reach, Reach); } }
 
 		public Bounds bounds
 		{
-			get { return new Bounds(Center, new Vector3(Reach * 2, Reach * 2, 0)); }
+			get { Vector2 e = Extents; return new Bounds(Center, new Vector3(e.x * 2, e.y * 2, 0)); }
 		}
 	}
 
@@ -64,6 +66,7 @@ namespace UnityEngine
 			get { Vector3 s = transform.lossyScale; return new Vector2(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2); }
 		}
 		internal override float Reach { get { return Half.magnitude; } }
+		internal override Vector2 Extents { get { return Half; } }
 		internal override bool Contains(Vector2 p)
 		{
 			Vector2 c = Center, h = Half;
