@@ -22,9 +22,9 @@ namespace Player
 		}
 
 		/// <summary>ピクセル単位の盤面に 1 単位 100 ピクセルの絵を置く入れ物。</summary>
-		static GameObject FxBox(string name, GameObject parent, float x, float y)
+		static GameObject FxBox(string name, GameObject parent, float x, float y, float z = 0)
 		{
-			GameObject g = B.Go(name, parent, x, y);
+			GameObject g = B.Go(name, parent, x, y, z);
 			g.transform.localScale = new Vector3(100, 100, 1);
 			return g;
 		}
@@ -160,8 +160,7 @@ namespace Player
 			B.Add<AllDeleteEffectManager>(allDelete);
 
 			// ノルマ達成の六角形 (二つ目は waitTime 後)。NormaEffect は Start で自分を隠すので、最初はアクティブに置く
-			GameObject norma = FxBox("NormaEffectManager", main, 0, 0);
-			norma.transform.localPosition = new Vector3(0, 0, 10);
+			GameObject norma = FxBox("NormaEffectManager", main, 0, 0, 10);
 			GameObject[] normaAnims = new GameObject[2];
 			for (int i = 0; i < normaAnims.Length; i++)
 			{
@@ -185,8 +184,7 @@ namespace Player
 				"animCurve", B.Curve(0, 0, 0.3f, 1, 1, 0), "exAnimCurve", B.Curve(0, 0, 1, 1));
 
 			// LevelUpEffectManager の子は全て LevelUpEffect (下から上へ順に波が伝わる)
-			GameObject levelUp = FxBox("LevelUpEffectManager", back, 0, 0);
-			levelUp.transform.localPosition = new Vector3(0, 0, 10);
+			GameObject levelUp = FxBox("LevelUpEffectManager", back, 0, 0, 10);
 			GameObject[] waves = new GameObject[6];
 			for (int i = 0; i < waves.Length; i++)
 			{
