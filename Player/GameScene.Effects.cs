@@ -74,7 +74,7 @@ namespace Player
 			{
 				SpriteRenderer r = B.Add<SpriteRenderer>(g);
 				r.enabled = false;
-				r.sharedMaterial = new Material("EraseEffect");
+				r.sharedMaterial = new Material(Shader.Find("EraseEffect"));
 				r.sortingLayerName = "GUI_1";
 				r.sortingOrder = 5;
 				SpriteRenderer frame = B.Image("Frame", g, 0, 0, "EraseEffectFrame", 6);

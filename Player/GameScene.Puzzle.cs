@@ -122,7 +122,7 @@ namespace Player
 			B.Add<NumberDisplay_Fix>(limit.gameObject, "DigitPrefab", Resources.Load("draranor/Prefabs/Digit") as GameObject, "Rank", 2, "Margin", 0.4f);
 			SpriteRenderer erase = B.Image("EraseEffect", gauge, 0, 0, "hex_blank", 13);
 			erase.enabled = false;
-			erase.sharedMaterial = new Material("FeverGuageErase");
+			erase.sharedMaterial = new Material(Shader.Find("FeverGuageErase"));
 			SpriteRenderer frame = B.Image("Frame", erase.gameObject, 0, 0, "hex_frame", 14);
 			frame.enabled = false;
 			EraseEffect eraseEffect = B.Add<EraseEffect>(erase.gameObject, "frame", frame, "alphaCurve", B.Curve(0, 1, 0.5f, 0),
@@ -142,8 +142,8 @@ namespace Player
 				NumberDisplay_Fix display = panel == null ? null : panel.GetComponentsInChildren<NumberDisplay_Fix>(true).FirstOrDefault();
 				if (display == null)
 				{
-					SpriteRenderer r = B.Image("ScoreDisplay", panel, panel == null ? -0.6f : 0, panel == null ? 4.5f : 0, "hex_blank", 20);
-					display = B.Add<NumberDisplay_Fix>(r.gameObject, "DigitPrefab", Resources.Load("draranor/Prefabs/Digit") as GameObject, "Rank", 8, "Margin", 0.4f);
+					SpriteRenderer r = B.Image("ScoreDisplay", panel ?? FxBox("ScoreBox", null, -60f, 450f), 0, 0, "hex_blank", 20);	// 無ければ 1 単位 1 ピクセルの画面の上に、100 倍の入れ物で
+					display = B.Add<NumberDisplay_Fix>(r.gameObject, "DigitPrefab", Resources.Load("draranor/Prefabs/Digit") as GameObject, "Rank", 8, "Margin", panel == null ? 40f : 0.4f);
 				}
 				score.ScoreDisplay = display;
 			});

@@ -258,7 +258,7 @@ namespace Player
 			NumberDisplay_Fix rScore = WnNumber("ResultScore", rcs, -1.75f, 1.8f, 8, 0.5f);
 			GameObject newRecord = B.Image("NewRecord", rcs, 0, 2.7f, "new_record", 6).gameObject;
 			SpriteSwitcher rankFont = WnSwitcher("Rank", rcs, 0, 0, WnRanks);
-			rankFont.GetComponent<SpriteRenderer>().sharedMaterial = new Material("RankEffect");
+			rankFont.GetComponent<SpriteRenderer>().sharedMaterial = new Material(Shader.Find("RankEffect"));
 			GameObject kira = B.Go("Kirakira", rankFont.gameObject);
 			ParticleSystem kirakira = B.Add<ParticleSystem>(kira);
 			B.Add<Renderer>(kira).sortingOrder = 8;	// ParticleSystemRenderer の代わり

@@ -12,12 +12,20 @@ namespace UnityEngine
 		public Sprite(string name) { this.name = name; }
 	}
 
+	/// <summary>シェーダー: 名前だけ (何も描かない)。</summary>
+	public class Shader : Object
+	{
+		Shader(string name) { this.name = name; }
+		public static Shader Find(string name) { return new Shader(name); }
+	}
+
 	public class Material : Object
 	{
 		public Color color = Color.white;
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
-		public Material(string name) { this.name = name; }
+		internal Material(string name) { this.name = name; }	// 名前で読まれる素材 (Resources)
+		public Material(Shader shader) : this(shader.name) { }
 		public Material(Material source)
 		{
 			name = source.name;
