@@ -304,6 +304,18 @@ namespace INHEX.Tests
 			dup.AddComponent<CheckDuplicationSelf>();
 			p.Do("wait 0.1");
 			Assert.True(old == null && dup != null);
+			GameObject first = new GameObject("Dup2"), second = new GameObject("Dup2");
+			first.AddComponent<CheckDuplicationSelf>();	// Find が自分を返しても、もう一つを見つける
+			p.Do("wait 0.1");
+			Assert.True(second == null && first != null);
+
+			// 小数の数字: , の地域でも、指数になる小ささでも、数字と点だけ
+			NumberDisplay number = Player.B.Get<NumberDisplay>(Player.B.Get<ChainEffect>(ComboEffectManager.instance, "chainEffect"), "chainDisplay");
+			System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try { number.SetDisp(2.5f); number.SetDisp(0.00001f); }
+			finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+			Assert.Equal("0.00001", string.Concat(number.GetComponentsInChildren<Digit>(true).Select(d => d.GetComponent<SpriteRenderer>().sprite.name.Replace("digit_dot", ".")[^1..])));
 
 			Assert.Contains("スコア987m", TwitterPhrase.HotDog(987));
 			Assert.Contains("で987点獲得", TwitterPhrase.FLIK(987));
@@ -319,6 +331,7 @@ namespace INHEX.Tests
 			GameTimer[] all = { normal, once, loop, smooth };
 			bool[] Tick() { Host.Step(0.04f); return all.Select(t => t.Update()).ToArray(); }
 			Assert.Equal(new[] { false, false, false, false }, Tick());
+			Assert.Equal(0.04f, normal.elapsedTime, 3);
 			Assert.Equal(new[] { false, false, false, false }, Tick());
 			Assert.Equal(new[] { true, true, true, true }, Tick());	// 0.12 秒
 			Assert.Equal(new[] { 1f, 1f, 1f, 0.2f }, all.Select(t => (float)Math.Round(t.timeRate, 3)));

@@ -27,7 +27,7 @@ namespace INHEX.Tests
 		static Play Game()
 		{
 			Play p = new Play();
-			p.Do("tap Btn_Start", "wait 2.5");
+			p.Do("tap Btn_Start", "wait 4");
 			return p;
 		}
 
@@ -53,8 +53,8 @@ namespace INHEX.Tests
 			float due = Time.time + Sound.BGM.GetSyncWaitTime(125f, Title);
 			p.Do("tap Btn_Start");
 			Assert.True(Sound.BGM.IsPlaying(Title));
-			for (int i = 0; i < 60 && !Sound.BGM.IsPlaying(Stage); i++) Host.Step();
-			Assert.InRange(Time.time, due - 0.02f, due + 0.035f);	// 次の拍で
+			for (int i = 0; i < 150 && !Sound.BGM.IsPlaying(Stage); i++) Host.Step();
+			Assert.InRange(Time.time, due - 0.02f, due + 0.035f);	// 次の小節で
 			Assert.True(Sound.BGM.IsStop(Title));
 			Assert.False(Pm.IsActive);
 			Assert.False(GameManager.instance.CopyRight.activeSelf);
@@ -103,6 +103,7 @@ namespace INHEX.Tests
 			string erase = p.Do("drag 12");
 			Assert.False(chain.gameObject.activeSelf);
 			Assert.Contains("[audio] play " + SoundData.SE.fx_shining_w_h_01, erase);	// 白も消えた音
+			Assert.False(UnityEngine.Object.FindObjectOfType<DragEffect>().dragSys.enableEmission);	// 指を離すと軌跡も止まる
 
 			// 赤三つと、隣の白二つ (16 は二つの隣でも一度): 5 x 20 x チェイン 1.0
 			Assert.Equal(100, Score);
@@ -115,6 +116,17 @@ namespace INHEX.Tests
 			Assert.Equal(100, ScoreManager.instance.ScoreDisplay.DispNum);
 			Assert.Equal(grid, Hexes.Select(h => h.transform.position).OrderBy(v => v.x).ThenBy(v => v.y).ToArray());
 			Assert.All(Hexes, h => Assert.True(h.spRenderer.enabled));
+
+			// 落ちている間にまた落ちると、前の行き先で止めてから続けて落ちる
+			float y0 = Yof(0), row = Pm.Param.intervalY;
+			Hexes[0].FallCount = 1;
+			Hexes[0].FallStart();
+			Host.Step();
+			Hexes[0].FallCount = 1;
+			Hexes[0].FallStart();
+			Assert.Equal(y0 - row, Yof(0), 1);
+			p.Do("wait 1");
+			Assert.Equal(y0 - 2 * row, Yof(0), 1);
 		}
 
 		[Fact]

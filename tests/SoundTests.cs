@@ -23,7 +23,7 @@ namespace INHEX.Tests
 			using var p = new Play();
 			p.Do("wait 0.5");
 			Assert.True(Sound.BGM.IsPlaying(Title));
-			p.Do("tap Btn_Start", "wait 1");
+			p.Do("tap Btn_Start", "wait 2");
 			Assert.True(Sound.BGM.IsStop(Title));
 			Assert.True(Sound.BGM.IsPlaying(Stage) && Sound.BGM.IsPlaying(Crush));
 			Assert.InRange(Sound.BGM.GetVolume(Stage), 0.01f, 0.3f);	// 5 秒で 0.7 へ
@@ -42,7 +42,7 @@ namespace INHEX.Tests
 			p.Do("tap BtnTitle", "wait 1.5", "tap Btn_Title_True", "wait 1.2");
 			Assert.Contains("[scene] draranor_Game", p.Output.Split("tap Btn_Title_True")[1]);
 			Assert.True(Sound.BGM.IsPlaying(Title));
-			Assert.InRange(Bgm(Crush).volume, 0.01f, 0.5f);	// 拍を待って 1.46 秒で消える
+			Assert.InRange(Bgm(Crush).volume, 0.01f, 0.5f);	// 小節を待って 1.46 秒で消える
 			Assert.Contains("[audio] stop " + Crush, p.Do("wait 1"));
 			Assert.True(Sound.BGM.IsStop(Stage) && Sound.BGM.IsStop(Crush));
 		}
@@ -89,7 +89,7 @@ namespace INHEX.Tests
 		}
 
 		[Fact]
-		public void MusicJumpsBackByTheLoopPastIntroPlusLoopAndSyncWaitCountsToTheNextBeat()
+		public void MusicJumpsBackByTheLoopPastIntroPlusLoopAndSyncWaitCountsToTheNextBar()
 		{
 			using var p = new Play("SoundTest");
 			Sound.BGM.Play(Title);
@@ -99,7 +99,7 @@ namespace INHEX.Tests
 			p.Do("wait 0.3");
 			Assert.InRange(title.PlayTime, end - 16 * bar, end - 16 * bar + 0.3f);
 			title.PlayTime = 1f;
-			Assert.Equal(0.44f, Sound.BGM.GetSyncWaitTime(125f, Title), 3);	// 1 拍 0.48 秒
+			Assert.Equal(bar - 1f, Sound.BGM.GetSyncWaitTime(125f, Title), 3);	// 1 小節 1.92 秒
 		}
 
 		[Fact]
@@ -345,13 +345,13 @@ namespace INHEX.Tests
 		public void SoundTestScreenPlaysPausesAndStopsMusicAndEffectAndTogglesMutes()
 		{
 			using var p = new Play("SoundTest");
-			Assert.Contains("[log] 0.48", p.Do("wait 0.1"));
+			Assert.Contains("[log] 1.92", p.Do("wait 0.1"));
 			Assert.Contains("[audio] play " + Stage, p.Do("click 150 125", "wait 1"));
 			p.Do("click 250 125", "wait 0.5");
 			Assert.True(Sound.BGM.IsPause(Stage));
-			float beat = 0.48f - Bgm(Stage).time % 0.48f;	// 止まった位置から次の拍まで
+			float bar = 1.92f - Bgm(Stage).time % 1.92f;	// 止まった位置から次の小節まで
 			Assert.Contains("[log] " + Sound.BGM.GetSyncWaitTime(125f, Stage), p.Do("wait 0.1"));
-			Assert.Equal(beat, Sound.BGM.GetSyncWaitTime(125f, Stage), 3);
+			Assert.Equal(bar, Sound.BGM.GetSyncWaitTime(125f, Stage), 3);
 			Assert.Contains("[audio] stop " + Stage, p.Do("click 350 125"));
 			Assert.Contains("[audio] play " + Voice, p.Do("click 150 225", "wait 0.5"));
 			Assert.Contains("[audio] stop " + Voice, p.Do("click 250 225", "wait 0.4"));

@@ -37,7 +37,7 @@ namespace INHEX.Tests
 		/// 盤面を放っておいて詰むまで。リザルトが出た時に止める。</summary>
 		static void PlayToResult(Play p, int score)
 		{
-			p.Do("wait 1", "tap Btn_Start", "wait 3");
+			p.Do("wait 1", "tap Btn_Start", "wait 4.5");
 			ScoreManager.instance.AddScore(score);
 			for (int i = 0; i < 60 * 120 && !Wm.Result.activeSelf; i++) Host.Step();
 			Assert.True(Wm.Result.activeSelf);
@@ -169,7 +169,7 @@ namespace INHEX.Tests
 			Assert.Contains("?? no active object named Btn_Pause", refused);	// タイトルでは出ていない
 			Assert.False(PauseManager.instance.GetPause());
 
-			p.Do("tap Btn_Start", "wait 3", "tap Btn_Pause", "wait 1");
+			p.Do("tap Btn_Start", "wait 4.5", "tap Btn_Pause", "wait 1");
 			Puzzle hex = Player.View.Puzzles()[0];
 			Assert.True(PauseManager.instance.GetPause());
 			Assert.Equal((false, false, true), (PuzzleManager.instance.enabled, hex.GetComponent<Collider2D>().enabled, Go("DragParticle").GetComponent<ParticleSystem>().isPaused));
@@ -184,9 +184,13 @@ namespace INHEX.Tests
 			Assert.Equal((ColorType.COLOR, MixType.MIXED), (PuzzleManager.instance.ColorType, PuzzleManager.instance.MixType));
 			Assert.True(SamePlace("Pause/SelectFlip", "Pause/Btn_ChangeDropSettings_MixColor"));
 
+			ParticleSystem laser = Object.FindObjectOfType<FeverEffectHermitian>().GetComponent<ParticleSystem>();
+			laser.Play();	// 隠した時に粒の無かったレーザーが、閉じる前に放ち始める
+			laser.enableEmission = true;
 			p.Do("tap Btn_Pause", "wait 1");
 			Assert.False(PauseManager.instance.GetPause());
 			Assert.Equal((true, true, false), (PuzzleManager.instance.enabled, hex.GetComponent<Collider2D>().enabled, Wm.Pause.activeSelf));
+			Assert.False(Go("FeverParticle").GetComponent<ParticleSystem>().isPlaying);	// 止まっていた粒子は止まったまま
 			Assert.Equal(1f, Sound.BGM.MasterVolume, 3);
 
 			p.Do("tap Btn_Help", "wait 1");	// ヘルプのボタンはヘルプのページで開く
@@ -201,15 +205,18 @@ namespace INHEX.Tests
 		public void RetryDialogLocksTheGameButtonsAndRestartsTheGameFromZero()
 		{
 			using var p = new Play();
-			p.Do("wait 1", "tap Btn_Start", "wait 3");
+			p.Do("wait 1", "tap Btn_Start", "wait 4.5");
 			ScoreManager.instance.AddScore(5000);
-			p.Do("tap Btn_Help", "wait 1", "tap Btn_Restart", "wait 1.5");
+			p.Do("tap Btn_Help", "wait 1");
+			int[] orders = Wm.Pause.GetComponentsInChildren<SpriteRenderer>(true).Select(r => r.sortingOrder).ToArray();
+			p.Do("tap Btn_Restart", "wait 1.5");
 			Assert.Equal((2, true, true), (Wm.OpenWindowNum, Wm.Pause.activeSelf, Wm.RetryDialog.activeSelf));
 			Assert.Equal((false, false, false), (Hit("Btn_Pause"), Hit("Btn_Help"), Hit("Btn_Restart")));	// ゲームのボタンと下のウィンドウ
 
 			p.Do("tap Btn_DialogClose", "wait 1.5");
 			Assert.Equal((1, false), (Wm.OpenWindowNum, Wm.RetryDialog.GetComponent<GUI_Window>().IsActivate));
 			Assert.Equal((true, true, true), (Hit("Btn_Pause"), Hit("Btn_Help"), Hit("Btn_Restart")));
+			Assert.Equal(orders, Wm.Pause.GetComponentsInChildren<SpriteRenderer>(true).Select(r => r.sortingOrder));	// 下げた分だけ戻る
 
 			p.Do("tap Btn_Restart", "wait 1.5", "tap Btn_Help");	// ダイアログの間はヘルプも効かない
 			Assert.True(Wm.RetryDialog.GetComponent<GUI_Window>().IsActivate);
@@ -228,7 +235,7 @@ namespace INHEX.Tests
 		public void BackToTitleReloadsTheSceneWithOneSoundManager()
 		{
 			using var p = new Play();
-			p.Do("wait 1", "tap Btn_Start", "wait 3", "tap Btn_Pause", "wait 1", "tap BtnTitle", "wait 1.5");
+			p.Do("wait 1", "tap Btn_Start", "wait 4.5", "tap Btn_Pause", "wait 1", "tap BtnTitle", "wait 1.5");
 			GameManager before = GameManager.instance;
 			string o = p.Do("tap Btn_Title_True", "tap Btn_Title_True", "wait 4", "show");	// 二度押しは一度
 			Assert.Single(System.Text.RegularExpressions.Regex.Matches(o, @"\[scene\] draranor_Game"));

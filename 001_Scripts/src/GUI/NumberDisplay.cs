@@ -62,6 +62,7 @@ namespace draranor
 		/// 小数点あります？
 		/// </summary>
 		private bool isFloat;
+		private const string FloatFormat = "0.#########";
 
 		/// <summary>
 		/// Awake method
@@ -104,6 +105,7 @@ namespace draranor
 		{
 
 			DispNum = num;
+			isFloat = false;
 			int DigitNumber = num.ToString().Length;
 			if (DigitNumber != transform.childCount)
 			{
@@ -120,7 +122,7 @@ namespace draranor
 		/// <param name="num">反映する数</param>
 		public void SetDisp(float num)
 		{
-			int DigitNumber = num.ToString().Length;
+			int DigitNumber = num.ToString(FloatFormat, System.Globalization.CultureInfo.InvariantCulture).Length;
 			DispNumFloat = num;
 			isFloat = true;
 			if (DigitNumber != transform.childCount)
@@ -185,12 +187,12 @@ namespace draranor
 
 		private void ResetDigit(float num)
 		{
-			string numStr = num.ToString();
+			string numStr = num.ToString(FloatFormat, System.Globalization.CultureInfo.InvariantCulture);	// 指数や , を出さない
 			for (int i = 0; i < transform.childCount; i++)
 			{
 				if (numStr[i] != '.')
 				{
-					transform.GetChild(i).gameObject.GetComponent<Digit>().DispDigit(int.Parse(numStr[i].ToString()));
+					transform.GetChild(i).gameObject.GetComponent<Digit>().DispDigit(numStr[i] - '0');	// 符号は Digit が 0 に
 				}
 				else
 				{

@@ -45,6 +45,7 @@ namespace draranor
 
         public void AddScore(int add)
         {
+            if (IsScoreAnim) oldScore = ScoreDisplay.DispNum;   // 表示中の数から数え直す
             score += add;
             IsScoreAnim = true;
             ScoreAnimtimer = 0f;

@@ -42,7 +42,7 @@ namespace submit
 		{
 			get
 			{
-				return limitTime - leftTime;
+				return leftTime;
 			}
 		}
 

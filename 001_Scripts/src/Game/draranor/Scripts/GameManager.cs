@@ -115,6 +115,7 @@ namespace draranor
             }
             PlayingBGM = FadeRequest;
           }
+          isRetry = false;
         }
       }
       if (isInPauseBGM && !isoutPauseBGM)

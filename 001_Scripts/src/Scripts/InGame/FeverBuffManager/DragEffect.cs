@@ -38,6 +38,10 @@ namespace draranor
 				mPos += new Vector3(0.0f, 0.0f, offsetZ);
 				transform.position = mPos;
 			} 
+			else
+			{
+				dragSys.enableEmission = false;
+			}
 		}
 	}
 }

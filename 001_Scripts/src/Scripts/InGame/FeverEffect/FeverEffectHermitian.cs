@@ -141,7 +141,7 @@ namespace draranor
 			if(particleSizeArray == null){return;}
 			ParticleSystem.Particle[] par = new ParticleSystem.Particle[GetComponent<ParticleSystem>().particleCount];
 			int pLength = GetComponent<ParticleSystem>().GetParticles(par);
-			for(int i=0; i<par.Length; i++)
+			for(int i=0; i<Mathf.Min(pLength, particleSizeArray.Length); i++)
 			{
 				par[i].size = particleSizeArray[i];
 			}

@@ -53,6 +53,7 @@ namespace draranor
 			{
 				GetComponent<SpriteRenderer>().color = firstColor;
 				state = eBackGroundState.Wait;
+				return;
 			}
 
 			timer +=Time.deltaTime;
@@ -77,6 +78,7 @@ namespace draranor
 			{
 				GetComponent<SpriteRenderer>().color = firstColor;
 				state = eBackGroundState.Wait;
+				return;
 			}
 			
 			timer +=Time.deltaTime;

@@ -76,7 +76,7 @@ namespace draranor {
             }
             m_EnablePat = new bool[m_ComponentPat.Length];
             for (int count = 0; count < m_ComponentPat.Length; ++count) {
-                m_EnablePat[count] = !m_ComponentPat[count].isPaused;
+                m_EnablePat[count] = m_ComponentPat[count].isPlaying;
                 m_ComponentPat[count].Pause();
             }
         }

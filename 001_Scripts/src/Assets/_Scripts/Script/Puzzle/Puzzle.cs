@@ -303,7 +303,12 @@ namespace draranor {
 
         public void FallStart() {
             if (fallCount == 0) return;
-            if (isFall) FallSkip();
+            if (isFall) {   // 前の落下を終えてから (FallSkip が新しい fallCount を使わないように)
+                int count = fallCount;
+                fallCount = 0;
+                FallSkip();
+                fallCount = count;
+            }
 
             fallTarget = this.gameObject.transform.position;
             fallTarget -= (fallCount * new Vector3(0, param.intervalY, 0));
@@ -445,7 +450,6 @@ namespace draranor {
 
             if (MonoSingleton<PuzzleManager>.instance.IsDrag()) return;
             if (mutationTime <= 0) {
-                Sound.SE.PlayByOrder(SoundData.SE.fx_bad_virus_w_a_01, Vector3.zero);
                 InfectionReset();
                 ColorInfection(MonoSingleton<PuzzleManager>.instance.ColorBit.WHITE, Vector3.up);
                 isMutation = false;

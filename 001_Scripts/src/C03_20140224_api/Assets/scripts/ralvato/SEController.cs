@@ -64,7 +64,7 @@ namespace ralvato
 
 
 				if (src.clip == null)
-					src.clip = Resources.LoadAssetAtPath ("Assets/" + NameSpaceStr + "/Sounds/SE/" + transform.name + ".wav", typeof(AudioClip)) as AudioClip;
+					src.clip = Resources.LoadAssetAtPath ("Assets/" + NameSpaceStr + "/Sounds/SE/" + seobj.name + ".wav", typeof(AudioClip)) as AudioClip;
 
 				} else {
 				SoundGroup bgm = seobj.gameObject.GetComponent<SoundGroup> ();

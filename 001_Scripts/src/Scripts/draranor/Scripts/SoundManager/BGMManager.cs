@@ -64,7 +64,7 @@ namespace draranor
       AudioSource audio = GetAudioSorce(name);
 
       // 1小節の長さを求める
-      float oneMeasureTime = 44100f * (60f / bpm);
+      float oneMeasureTime = 44100f * (60f / bpm) * 4f;  // 4 拍子
       float time = audio.timeSamples;
       float waittime = oneMeasureTime - (time % oneMeasureTime);
       float waitsec = waittime / 44100f;

@@ -111,6 +111,7 @@ namespace submit
 			if (Input.GetMouseButton(0)&& !mIsChangeScene)
 			{
 				SceneManager.SceneChange(mAsync);
+				mIsChangeScene = true;
 			}
 		}
 

@@ -126,7 +126,7 @@ public class PuzzleManager : MonoSingleton<PuzzleManager>{
 		currentFeverID = 0;
 		currentFeverLevel = 0;
 		currentFeverTableID = UnityEngine.Random.Range(0, param.FeverTables[currentFeverLevel].level.Length);
-		for(int i = 0; i < UnityEngine.Random.Range(0,3); i++){
+		for(int i = 0, n = UnityEngine.Random.Range(0,3); i < n; i++){
 			ChangeColorBit();
 		}
 		ResetFever();
@@ -633,7 +633,7 @@ public class PuzzleManager : MonoSingleton<PuzzleManager>{
 		if(CheckPrimary()){
 			int result = CheckPrimaryHighRate();
 			if(result == 0){
-				for(int i = 0; i < UnityEngine.Random.Range(0,3); i++){
+				for(int i = 0, n = UnityEngine.Random.Range(0,3); i < n; i++){
 					ChangeRate();
 				}
 				return;
@@ -654,7 +654,7 @@ public class PuzzleManager : MonoSingleton<PuzzleManager>{
 		}else{
 			int result = CheckPastelHighRate();
 			if(result == 0){
-				for(int i = 0; i < UnityEngine.Random.Range(0,3); i++){
+				for(int i = 0, n = UnityEngine.Random.Range(0,3); i < n; i++){
 					ChangeRate();
 				}
 				return;
@@ -943,6 +943,7 @@ public class PuzzleManager : MonoSingleton<PuzzleManager>{
 
 	void DragEnd(){
 		dragTime = 0;
+		dragEffect.enableEmission = false;
 
 		MonoSingleton<ComboEffectManager>.instance.HideChainEffect();
 

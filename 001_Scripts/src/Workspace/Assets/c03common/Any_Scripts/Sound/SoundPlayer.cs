@@ -133,7 +133,7 @@ namespace ralvato
 			if(IsPause() || IsStop()) {
 				if(IsStop()) Reset();
 				audio.Play();
-				timer = 0f;
+				if(IsStop()) timer = 0f;
 				state = STATE.PLAYING;
 				DebugLog("Play", string.Empty);
 			}
@@ -520,7 +520,7 @@ namespace ralvato
 				float time = 0f;
 				while(time < feadTime) {
 					if(state.Equals(STATE.STOP)) break;
-					if(state.Equals(STATE.PAUSE)) yield return new WaitForEndOfFrame();
+					if(state.Equals(STATE.PAUSE)) { yield return new WaitForEndOfFrame(); continue; }
 					
 					SetVolume( Mathf.Lerp(startVolume, targetVolume, time/feadTime) );						// フェードの更新処理
 					time += Time.deltaTime;

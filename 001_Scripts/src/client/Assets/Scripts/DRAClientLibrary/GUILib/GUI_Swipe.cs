@@ -79,22 +79,22 @@ namespace draranor
 						if (diff.x > WideThreshold)
 						{
 							SendMessage("SwipeRight");
-							Sound.SE.PlayByOrder(SoundData.SE.ui_touch_enter_w_m_01, transform.position, -1);
+							if (PlaySE) Sound.SE.PlayByOrder(playingSE == UISound.UI_CANCEL ? SoundData.SE.ui_touch_cancel_w_h_01 : SoundData.SE.ui_touch_enter_w_m_01, transform.position, -1);
 						}
 						else if (diff.x < -WideThreshold)
 						{
 							SendMessage("SwipeLeft");
-							Sound.SE.PlayByOrder(SoundData.SE.ui_touch_enter_w_m_01, transform.position, -1);
+							if (PlaySE) Sound.SE.PlayByOrder(playingSE == UISound.UI_CANCEL ? SoundData.SE.ui_touch_cancel_w_h_01 : SoundData.SE.ui_touch_enter_w_m_01, transform.position, -1);
 						}
 						else if (diff.y > HeightThreshold)
 						{
 							SendMessage("SwipeUP");
-							Sound.SE.PlayByOrder(SoundData.SE.ui_touch_enter_w_m_01, transform.position, -1);
+							if (PlaySE) Sound.SE.PlayByOrder(playingSE == UISound.UI_CANCEL ? SoundData.SE.ui_touch_cancel_w_h_01 : SoundData.SE.ui_touch_enter_w_m_01, transform.position, -1);
 						}
 						else if (diff.y < -HeightThreshold)
 						{
 							SendMessage("SwipeDown");
-							Sound.SE.PlayByOrder(SoundData.SE.ui_touch_enter_w_m_01, transform.position, -1);
+							if (PlaySE) Sound.SE.PlayByOrder(playingSE == UISound.UI_CANCEL ? SoundData.SE.ui_touch_cancel_w_h_01 : SoundData.SE.ui_touch_enter_w_m_01, transform.position, -1);
 						}
 					}
 				}

@@ -110,7 +110,7 @@ namespace draranor
 			//コライダーのオフ
 			Collider2D[] Colliders = TargetScene.GetComponentsInChildren<Collider2D>();
 			//レンダラーのオフ
-			SpriteRenderer[] renderers = GetComponentsInChildren<SpriteRenderer>();
+			SpriteRenderer[] renderers = TargetScene.GetComponentsInChildren<SpriteRenderer>();
 			//パーティクルレイヤーオフ
 			ParticleLayerSetter[] particles = GetComponentsInChildren<ParticleLayerSetter>();
 
@@ -132,7 +132,7 @@ namespace draranor
 			//パーティクルレイヤーの書き変え
 			foreach (ParticleLayerSetter particle in particles)
 			{
-				particle.setLayerOrder((2 + MonoSingleton<WindowManager>.instance.OpenWindowNum)*-1);
+				particle.setLayerOrder(particle.renderer.sortingOrder - 2 - MonoSingleton<WindowManager>.instance.OpenWindowNum);
 			}
 
 			//このウィンドウのレンダラー
@@ -170,7 +170,7 @@ namespace draranor
 			//パーティクルレイヤーの書き変え
 			foreach (ParticleLayerSetter particle in particles)
 			{
-				particle.setLayerOrder((2 + MonoSingleton<WindowManager>.instance.OpenWindowNum) * -1);
+				particle.setLayerOrder(particle.renderer.sortingOrder + 2 + MonoSingleton<WindowManager>.instance.OpenWindowNum);
 			}
 
 
