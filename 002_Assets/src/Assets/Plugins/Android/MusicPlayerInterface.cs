@@ -13,8 +13,7 @@ public class MusicPlayerInterface{
     
     public static bool IsHeadPhonePlugged(){
     	if(Application.platform == RuntimePlatform.IPhonePlayer){
-    		bool isHeadPhonePlugged = _IsHeadphonePlugged();
-    		return isHeadPhonePlugged;
+    		return _IsHeadphonePlugged();
     	}
     
     	return false;
@@ -35,8 +34,7 @@ public class MusicPlayerInterface{
      */
     public static float GetOSVolume(){
     	if(Application.platform == RuntimePlatform.IPhonePlayer){
-    		float volume = _GetIOSVolume();
-    		return volume;
+    		return _GetIOSVolume();
     	}else{
     		return -1.0f;
     	}

@@ -14,16 +14,14 @@ public class TwitterPhrase : MonoBehaviour
 	// ****************************************
 	public static string HotDog(int score)
 	{
-		string ht = "無料アプリ「HOTDOG!」でスコア" + score + "mでした。【つくれん V】" + "\n" +
+		return "無料アプリ「HOTDOG!」でスコア" + score + "mでした。【つくれん V】" + "\n" +
 		            "公式→" + url + " #つくれん #HOTDOG! #FENNEFEN";
-		return ht;
 	}
 
 	public static string FLIK(int score)
 	{
-		string ht = "無料アプリ「flick Spinner」で" + score + "点獲得したよ！みんなもやってみよう！【つくれん V】" + "\n" +
+		return "無料アプリ「flick Spinner」で" + score + "点獲得したよ！みんなもやってみよう！【つくれん V】" + "\n" +
 			"公式→" + url + " #つくれん #Flick Spinner #FENNEFEN";
-		return ht;
 	}
 	
 	// ****************************************
@@ -32,9 +30,8 @@ public class TwitterPhrase : MonoBehaviour
 	// ****************************************
 	public static string MoiMoi(int score)
 	{
-		string ht = "無料アプリ「はしりよるよる」で" + score + "ｍ追いかけたよ！【つくれん V】" + "\n" +
+		return "無料アプリ「はしりよるよる」で" + score + "ｍ追いかけたよ！【つくれん V】" + "\n" +
 		            "僕より長く追いかけられる奴はいるのかな？" + "\n" +
 		            "公式→" + url + " #つくれん #はしりよるよる #FENNEFEN";
-		return ht;
 	}
 }
