@@ -36,14 +36,14 @@ namespace Player
 		/// <summary>フェード (SceneManager が Instantiate する。暗幕の SpriteRenderer と Fade)。</summary>
 		static void SoundPrefabs()
 		{
-			B.Prefab("submit/Prefabs/Fade", g =>
+			Build.Prefab("submit/Prefabs/Fade", g =>
 			{
-				SpriteRenderer r = B.Add<SpriteRenderer>(g);
-				r.sprite = B.Sprite("fade_black");
+				SpriteRenderer r = Build.Add<SpriteRenderer>(g);
+				r.sprite = Build.Sprite("fade_black");
 				r.color = Color.black;
 				r.sortingOrder = 1000;
 				g.transform.localScale = new Vector3(10, 10, 1);
-				B.Add<submit.Fade>(g, "fadeTime", 0.5f);
+				Build.Add<submit.Fade>(g, "fadeTime", 0.5f);
 			});
 		}
 
@@ -52,30 +52,30 @@ namespace Player
 		{
 			SoundManagerTree();
 			SoundEnv();
-			B.Add<submit.PopupWindow>(B.Go("PopupWindow"));
-			B.Add<submit.FrameSkipManager>(B.Go("FrameSkipManager"));
+			Build.Add<submit.PopupWindow>(Build.Go("PopupWindow"));
+			Build.Add<submit.FrameSkipManager>(Build.Go("FrameSkipManager"));
 		}
 
 		/// <summary>音の環境。Android のプラグインはこの名前へ送る (AndroidCallbacks)。SoundEnvInterfaceIOS の Awake で残し、後のシーンの複製は消える</summary>
 		static void SoundEnv()
 		{
-			GameObject env = B.Go(AndroidCallbacks.Target);
-			B.Add<AndroidInterface>(env);
-			B.Add<SoundEnvInterface>(env);
-			B.Add<SoundEnvInterfaceAndroid>(env);
-			B.Add<SoundEnvInterfaceIOS>(env);
+			GameObject env = Build.Go(AndroidCallbacks.Target);
+			Build.Add<AndroidInterface>(env);
+			Build.Add<SoundEnvInterface>(env);
+			Build.Add<SoundEnvInterfaceAndroid>(env);
+			Build.Add<SoundEnvInterfaceIOS>(env);
 		}
 
 		/// <summary>SoundManager (SoundController) の下に BGM (BGMManager) と SE (SEManager、バスグループ Voice, UI, FX)。</summary>
 		static GameObject SoundManagerTree()
 		{
-			GameObject root = B.Go("SoundManager");
-			B.Add<CheckDuplicationSelf>(root, "DestorySelf", true);	// 再読み込みでは前からの (DontDestroyOnLoad) を残す
-			B.Add<SoundController>(root, "masterVolume", 1f);
-			B.Add<SoundManager>(root);
+			GameObject root = Build.Go("SoundManager");
+			Build.Add<CheckDuplicationSelf>(root, "DestorySelf", true);	// 再読み込みでは前からの (DontDestroyOnLoad) を残す
+			Build.Add<SoundController>(root, "masterVolume", 1f);
+			Build.Add<SoundManager>(root);
 
-			GameObject bgm = B.Go("BGM", root);
-			B.Add<BGMManager>(bgm, "NameSpaceStr", "draranor", "BGMVolume", 1f);
+			GameObject bgm = Build.Go("BGM", root);
+			Build.Add<BGMManager>(bgm, "NameSpaceStr", "draranor", "BGMVolume", 1f);
 			foreach (var pair in BgmBars)
 			{
 				float intro = pair.Value[0] * Bar, loop = pair.Value[1] * Bar;
@@ -85,12 +85,12 @@ namespace Player
 				p.SubSetList.Add(new SoundPlayer.SubSetting { FadeInSec = 2f, FadeOutSec = 2f, Volume = p.DefaultVolume });	// id 0: ゆっくりフェード
 			}
 
-			GameObject se = B.Go("SE", root);
-			B.Add<SEManager>(se, "NameSpaceStr", "draranor", "SEVolume", 1f);
+			GameObject se = Build.Go("SE", root);
+			Build.Add<SEManager>(se, "NameSpaceStr", "draranor", "SEVolume", 1f);
 			var groups = new Dictionary<string, GameObject>();
 			foreach (string group in new[] { "Voice", "UI", "FX" })
-				B.Add<SoundGroup>(groups[group] = B.Go(group, se), "BassVolume", 1f);
-			var players = new Dictionary<string, SEPlayer>();	// B.Find ではなく (再読み込みでは前の SoundManager も同じ名前)
+				Build.Add<SoundGroup>(groups[group] = Build.Go(group, se), "BassVolume", 1f);
+			var players = new Dictionary<string, SEPlayer>();	// Build.Find ではなく (再読み込みでは前の SoundManager も同じ名前)
 			foreach (var pair in SeSeconds)
 			{
 				string group = pair.Key.StartsWith("voice") ? "Voice" : pair.Key.StartsWith("ui") ? "UI" : "FX";
@@ -105,33 +105,33 @@ namespace Player
 				combo.SubSetList.Add(new SoundPlayer.SubSetting { Pitch = pitch });
 			players[SoundData.SE.fx_bad_w_b_01].IsPlayOneShot = true;	// 点滅の警告音は重ねて鳴らす
 			// 一度に多くの六角形が鳴らす音は並列 (Awake で複製)
-			B.SetAll(players[SoundData.SE.fx_shining_w_j_01], "ParallelAttenuate", new[] { 1f, 0.7f, 0.5f, 0.3f }, "IntervalSec", 0.05f, "Single", false);
-			B.SetAll(players[SoundData.SE.fx_bad_virus_w_a_01], "ParallelAttenuate", new[] { 1f, 0.6f }, "IntervalSec", 0.05f, "LaterFeadOutSec", 0.2f);
+			Build.SetAll(players[SoundData.SE.fx_shining_w_j_01], "ParallelAttenuate", new[] { 1f, 0.7f, 0.5f, 0.3f }, "IntervalSec", 0.05f, "Single", false);
+			Build.SetAll(players[SoundData.SE.fx_bad_virus_w_a_01], "ParallelAttenuate", new[] { 1f, 0.6f }, "IntervalSec", 0.05f, "LaterFeadOutSec", 0.2f);
 			return root;
 		}
 
 		/// <summary>クリップ (無音、seconds 秒) を持つ AudioSource とプレイヤー。</summary>
 		static T SoundPlayerOf<T>(GameObject parent, string name, float seconds, bool loop) where T : SoundPlayer
 		{
-			GameObject g = B.Go(name, parent);
-			AudioSource a = B.Add<AudioSource>(g, "playOnAwake", false, "loop", loop);
+			GameObject g = Build.Go(name, parent);
+			AudioSource a = Build.Add<AudioSource>(g, "playOnAwake", false, "loop", loop);
 			a.clip = AudioClip.Create(name, seconds);
 			a.volume = 0f;
-			return B.Add<T>(g);
+			return Build.Add<T>(g);
 		}
 
 		/// <summary>ロゴ二つ (タップで飛ばす) の後、draranor_Game へ。</summary>
 		static void Logo()
 		{
 			Cameras();
-			SpriteRenderer logo = B.Image("LogoManager", null, 0, 0, "logo_fennefen");
-			B.Add<submit.LogoManager>(logo.gameObject, "fennefenSprite", B.Sprite("logo_fennefen"), "briverexSprite", B.Sprite("logo_briverex"),
+			SpriteRenderer logo = Build.Image("LogoManager", null, 0, 0, "logo_fennefen");
+			Build.Add<submit.LogoManager>(logo.gameObject, "fennefenSprite", Build.Sprite("logo_fennefen"), "briverexSprite", Build.Sprite("logo_briverex"),
 				"nextSceneName", "draranor_Game", "dispTime", 1f, "fadeoutTime", 0.5f);
 			// 残るもの (SoundManager と音の環境) は起動のここで作る。ゲームのシーンの同じものは複製として消える
 			SoundManagerTree();
 			SoundEnv();
 			// ランチャーのもの: ゲームのシーンでは PauseManager が SoundEnvInterface へ送る (二重に送ると iOS で BGM のミュートが残る)
-			B.Add<submit.sub_OnAppPause>(B.Go("OnAppPause"));
+			Build.Add<submit.sub_OnAppPause>(Build.Go("OnAppPause"));
 		}
 
 		/// <summary>音の単体テストの画面 (OnGUI のボタン)。</summary>
@@ -139,7 +139,7 @@ namespace Player
 		{
 			Cameras();
 			SoundManagerTree();
-			B.Add<UnitTest>(B.Go("UnitTest"), "BGM", SoundData.BGM.m01_stage_electro_intro_loop_sus, "SE", SoundData.SE.voice_female_ai_link_start_w_a_01);
+			Build.Add<UnitTest>(Build.Go("UnitTest"), "BGM", SoundData.BGM.m01_stage_electro_intro_loop_sus, "SE", SoundData.SE.voice_female_ai_link_start_w_a_01);
 		}
 	}
 }

@@ -15,9 +15,9 @@ namespace Player
 				Prefabs();
 				prefabsBuilt = true;
 			}
-			Host.RegisterScene("Logo", () => { Logo(); B.RunLater(); });
-			Host.RegisterScene("draranor_Game", () => { Game(); B.RunLater(); });
-			Host.RegisterScene("SoundTest", () => { SoundTest(); B.RunLater(); });
+			Host.RegisterScene("Logo", () => { Logo(); Build.RunLater(); });
+			Host.RegisterScene("draranor_Game", () => { Game(); Build.RunLater(); });
+			Host.RegisterScene("SoundTest", () => { SoundTest(); Build.RunLater(); });
 		}
 
 		/// <summary>プレハブ (resources に登録): パズルの六角形、数字 (draranor/Prefabs/Digit)、エフェクト、submit/Prefabs/Fade。</summary>
@@ -33,11 +33,11 @@ namespace Player
 		/// GUI は GUI カメラ (x = 20000、1 単位 100 ピクセル) で、盤面の当たりと重ならない。</summary>
 		static void Cameras()
 		{
-			GameObject main = B.Go("Main Camera", null, 0, 0, -10);
+			GameObject main = Build.Go("Main Camera", null, 0, 0, -10);
 			main.tag = "MainCamera";
-			B.Add<Camera>(main).orthographicSize = 568f;
-			GameObject gui = B.Go("GUI Camera", null, GuiX, 0, -10);
-			B.Add<Camera>(gui).orthographicSize = 5.68f;
+			Build.Add<Camera>(main).orthographicSize = 568f;
+			GameObject gui = Build.Go("GUI Camera", null, GuiX, 0, -10);
+			Build.Add<Camera>(gui).orthographicSize = 5.68f;
 		}
 
 		static void Game()
@@ -45,7 +45,7 @@ namespace Player
 			Cameras();
 			// GameManager は PuzzleManager より先に (Start で色の種類を決め、PuzzleManager.Start が読む)
 			// bgmMasterVol: ポーズ明けと GoTitle が戻す BGM の音量
-			B.Add<draranor.GameManager>(B.Go("GameManager"), "bgmMasterVol", 1f);
+			Build.Add<draranor.GameManager>(Build.Go("GameManager"), "bgmMasterVol", 1f);
 			GameSound();
 			GamePuzzle();
 			GameEffects();

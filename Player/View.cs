@@ -20,7 +20,7 @@ namespace Player
 		public static Puzzle[] Puzzles()
 		{
 			PuzzleManager pm = Manager;
-			return pm == null ? null : B.Get<Puzzle[]>(pm, "puzzles");
+			return pm == null ? null : Build.Get<Puzzle[]>(pm, "puzzles");
 		}
 
 		static string F(float v) { return v.ToString("0.##", CultureInfo.InvariantCulture); }
@@ -32,7 +32,7 @@ namespace Player
 			WindowManager wm = UnityEngine.Object.FindObjectOfType<WindowManager>();
 			if (wm != null)
 			{
-				var open = WindowFields.Where(f => B.Get<GameObject>(wm, f) != null && B.Get<GameObject>(wm, f).activeSelf && B.Get<GameObject>(wm, f).GetComponent<GUI_Window>().IsActivate);
+				var open = WindowFields.Where(f => Build.Get<GameObject>(wm, f) != null && Build.Get<GameObject>(wm, f).activeSelf && Build.Get<GameObject>(wm, f).GetComponent<GUI_Window>().IsActivate);
 				s.AppendLine("windows open: " + (open.Any() ? string.Join(", ", open) : "none"));
 			}
 			ScoreManager sm = UnityEngine.Object.FindObjectOfType<ScoreManager>();

@@ -310,7 +310,7 @@ namespace INHEX.Tests
 			Assert.True(second == null && first != null);
 
 			// 小数の数字: , の地域でも、指数になる小ささでも、数字と点だけ
-			NumberDisplay number = Player.B.Get<NumberDisplay>(Player.B.Get<ChainEffect>(ComboEffectManager.instance, "chainEffect"), "chainDisplay");
+			NumberDisplay number = Player.Build.Get<NumberDisplay>(Player.Build.Get<ChainEffect>(ComboEffectManager.instance, "chainEffect"), "chainDisplay");
 			System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
 			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 			try { number.SetDisp(2.5f); number.SetDisp(0.00001f); }

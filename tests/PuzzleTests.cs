@@ -15,8 +15,8 @@ namespace INHEX.Tests
 		const int R = 1, B = 2, Y = 4, M = 3, O = 5, G = 6, W = 7;	// 色の種類 COLOR (赤 青 黄) のビット
 		static readonly string Title = SoundData.BGM.m00_title_electro_intro_loop_sus, Stage = SoundData.BGM.m01_stage_electro_intro_loop_sus;
 
-		static T Get<T>(object o, string n) { return Player.B.Get<T>(o, n); }
-		static void Set(object o, string n, object v) { Player.B.Set(o, n, v); }
+		static T Get<T>(object o, string n) { return Player.Build.Get<T>(o, n); }
+		static void Set(object o, string n, object v) { Player.Build.Set(o, n, v); }
 
 		static PuzzleManager Pm { get { return PuzzleManager.instance; } }
 		static Puzzle[] Hexes { get { return Player.View.Puzzles(); } }

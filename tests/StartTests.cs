@@ -21,13 +21,13 @@ namespace INHEX.Tests
 			Assert.Contains("[audio] play m01_stage_electro_intro_loop_sus", start);
 			Assert.True(Player.View.Puzzles().All(h => h.spRenderer.enabled));	// 開始の波が全部を見せた
 			Assert.True(UnityEngine.Object.FindObjectOfType<PuzzleManager>().IsActive);
-			Assert.All(Typing(), t => Assert.Equal((t.speedYInGame, t.minAlpha), (t.speedY, Player.B.Get<UnityEngine.GUIText>(t, "guit").color.a)));	// 背景の文字はゲームの速さで薄く
+			Assert.All(Typing(), t => Assert.Equal((t.speedYInGame, t.minAlpha), (t.speedY, Player.Build.Get<UnityEngine.GUIText>(t, "guit").color.a)));	// 背景の文字はゲームの速さで薄く
 
 			string end = p.Do("wait 90", "show");
 			Assert.Contains("windows open: Result", end);
 			Assert.False(UnityEngine.Object.FindObjectOfType<PuzzleManager>().IsActive);
 			Assert.True(Player.View.Puzzles().All(h => !h.spRenderer.enabled));	// ゲームオーバーの波が隠した
-			Assert.All(Typing(), t => Assert.Equal((t.speedYDefault, 1f), (t.speedY, Player.B.Get<UnityEngine.GUIText>(t, "guit").color.a)));
+			Assert.All(Typing(), t => Assert.Equal((t.speedYDefault, 1f), (t.speedY, Player.Build.Get<UnityEngine.GUIText>(t, "guit").color.a)));
 		}
 
 		static TypingEffect[] Typing() { return UnityEngine.Object.FindObjectsOfType<TypingEffect>(); }

@@ -22,7 +22,7 @@ namespace INHEX.Tests
 			});
 		}
 
-		static T Get<T>(object o, string name) { return Player.B.Get<T>(o, name); }
+		static T Get<T>(object o, string name) { return Player.Build.Get<T>(o, name); }
 
 		static WindowManager Wm { get { return Object.FindObjectOfType<WindowManager>(); } }
 		static float Y(string path) { return Go(path).transform.localPosition.y; }
