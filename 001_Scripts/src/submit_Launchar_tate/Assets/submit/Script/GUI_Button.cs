@@ -51,8 +51,8 @@ namespace submit
 				{
 					//取得したボタンのスケールを変更
 					mGotButton.transform.localScale = mPushScale;
-					Color a = mGotButton.gameObject.GetComponent<SpriteRenderer>().color;
-					mGotButton.gameObject.GetComponent<SpriteRenderer>().color = a;
+					Color color = mGotButton.gameObject.GetComponent<SpriteRenderer>().color;
+					mGotButton.gameObject.GetComponent<SpriteRenderer>().color = color;
 					mIsPush = true;
 				}
 	 

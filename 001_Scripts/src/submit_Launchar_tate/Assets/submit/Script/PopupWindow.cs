@@ -73,13 +73,13 @@ namespace submit
 			mTimer.limitTime = POPUP_WAIT_TIME;
 			mTimer.SetFullTime();
 
-			mState = PlayerPrefs.GetInt(STATE_KEY, 0);
+			mState = PlayerPrefs.GetInt(STATE_KEY, (int)STATE.FIRST);
 			mLaunchCount = PlayerPrefs.GetInt(LAUNCH_COUNT_KEY, 0);
 		}
 
 		public static void AddLaunchCount()
 		{
-			STATE state = (STATE)PlayerPrefs.GetInt(STATE_KEY, 0);
+			STATE state = (STATE)PlayerPrefs.GetInt(STATE_KEY, (int)STATE.FIRST);
 			if (state == STATE.NO_POPUP_FOREVER)
 			{
 				Debug.Log("PopupWindow : STATE.NO_POPUP_FOREVER");
@@ -162,13 +162,13 @@ namespace submit
 				return;
 			}
 
-			switch ((int)PopupUtility.getResult())
+			switch (PopupUtility.getResult())
 			{
-				case (int)PopupUtility.RESULT.STAY :
+				case PopupUtility.RESULT.STAY :
 				{
 					break;
 				}
-				case (int)PopupUtility.RESULT.YES :
+				case PopupUtility.RESULT.YES :
 				{						// (1)こたえた
 					if (isPressYes)
 					{
@@ -181,7 +181,7 @@ namespace submit
 					PlayerPrefs.SetInt (STATE_KEY, mState);
 					break;
 				}
-				case (int)PopupUtility.RESULT.NO :
+				case PopupUtility.RESULT.NO :
 				{					// (2)あとで
 					mIsPopup = false;
 					mState = (int)STATE.LATE_POPUP;
@@ -189,7 +189,7 @@ namespace submit
 					break;
 				}
 				
-				case (int)PopupUtility.RESULT.NOT_DISPLAY_NEXT :
+				case PopupUtility.RESULT.NOT_DISPLAY_NEXT :
 				{				// (3)したくない
 					mIsPopup = false;
 					mState = (int)STATE.NO_POPUP_FOREVER;

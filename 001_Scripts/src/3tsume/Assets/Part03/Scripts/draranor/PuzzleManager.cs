@@ -175,7 +175,7 @@ public class PuzzleManager : MonoSingleton<PuzzleManager>{
 		}
 
 		foreach(Puzzle puzzle in puzzles){
-			puzzle.PuzzleColor = 7;
+			puzzle.PuzzleColor = colorBit.WHITE;
 		}
 
 		int target = FerverTarget;
@@ -674,14 +674,14 @@ public class PuzzleManager : MonoSingleton<PuzzleManager>{
 	}
 
 	float WhiteParam(){
-		float whiteNum = puzzles.Length;
+		float totalNum = puzzles.Length;
 		float currentNum = 0;
 		foreach(Puzzle puzzle in puzzles){
 			if(puzzle.PuzzleColor == MonoSingleton<PuzzleManager>.instance.ColorBit.WHITE){
 				currentNum++;
 			}
 		}
-		return 1f + (currentNum / whiteNum) * param.whiteNumInfectionRate;
+		return 1f + (currentNum / totalNum) * param.whiteNumInfectionRate;
 	}
 
 	void UpdateParameter(){
@@ -842,7 +842,7 @@ public class PuzzleManager : MonoSingleton<PuzzleManager>{
 
 	//白ブロックの数が多いとき最後のアシストで出現しやすくなる
 	bool HelpDrop(Puzzle target){
-		float whiteNum = puzzles.Length;
+		float totalNum = puzzles.Length;
 		float currentNum = 0;
 		foreach(Puzzle puzzle in puzzles){
 			if(puzzle.PuzzleColor == MonoSingleton<PuzzleManager>.instance.ColorBit.WHITE){
@@ -850,7 +850,7 @@ public class PuzzleManager : MonoSingleton<PuzzleManager>{
 			}
 		}
 
-		float per = currentNum / whiteNum;
+		float per = currentNum / totalNum;
 		float rand = UnityEngine.Random.Range(0f,1f);
 		if(per > 0.9f){
 			if(rand < 0.4f){
@@ -969,9 +969,7 @@ public class PuzzleManager : MonoSingleton<PuzzleManager>{
 			return;
 		}
 
-		bool check = WhiteDelete();
-
-		if(check){
+		if(WhiteDelete()){
 			Sound.SE.PlayByOrder(SoundData.SE.fx_shining_w_h_01);
 		}else{
 			Sound.SE.PlayByOrder(SoundData.SE.fx_shining_w_i_01);
@@ -981,8 +979,8 @@ public class PuzzleManager : MonoSingleton<PuzzleManager>{
 		UpdateFever();
 		ScoreAdd();
 
-		foreach(Puzzle dragPuzzle in puzzles){
-			dragPuzzle.FallSkip();
+		foreach(Puzzle puzzle in puzzles){
+			puzzle.FallSkip();
 		}
 
 		foreach(Puzzle puzzle in dragList){
@@ -1017,8 +1015,8 @@ public class PuzzleManager : MonoSingleton<PuzzleManager>{
 	}
 
     public void FeverErase(){
-        foreach(Puzzle dragPuzzle in puzzles){
-            dragPuzzle.FallSkip();
+        foreach(Puzzle puzzle in puzzles){
+            puzzle.FallSkip();
         }
         
         foreach(Puzzle puzzle in dragList){
@@ -1373,8 +1371,7 @@ public class PuzzleManager : MonoSingleton<PuzzleManager>{
 				list.Add(puzzle);
 			}
 		}
-		int num = list.Count;
-		int rand = UnityEngine.Random.Range(0,num);
+		int rand = UnityEngine.Random.Range(0,list.Count);
 		list[rand].SetMutation(mutationTime);
 	}
 	
@@ -1388,8 +1385,7 @@ public class PuzzleManager : MonoSingleton<PuzzleManager>{
 				list.Add(puzzle);
 			}
 		}
-		int num = list.Count;
-		int rand = UnityEngine.Random.Range(0,num);
+		int rand = UnityEngine.Random.Range(0,list.Count);
 		list[rand].SetMutation(mutationTime);
 
 		Puzzle mutationPuzzle = list[rand];
@@ -1464,8 +1460,7 @@ public class PuzzleManager : MonoSingleton<PuzzleManager>{
 				continue;
 			}
 			int color = puzzle.PuzzleColor;
-			int target = FerverTarget;
-			color = color & (~target);
+			color = color & (~FerverTarget);
 			if(color == 0){
 				dragList.Add(puzzle);
             }else{
