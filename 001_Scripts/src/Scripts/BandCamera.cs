@@ -11,7 +11,7 @@ namespace draranor
 			float scaleX = ( baseScreenWidth / screenWidth );
 			
 			gameObject.GetComponent<Camera>().orthographicSize = baseCamaraSize * scaleX;
-			gameObject.GetComponent<Camera>().orthographicSize *= (float)Screen.height / 732.0f;
+			gameObject.GetComponent<Camera>().orthographicSize *= Screen.height / 732.0f;
 		}
 
 		// Update is called once per frame

@@ -65,16 +65,16 @@ namespace draranor
 			float baseScreenWidth = Screen.width / fixScreenWidth;
 			int fontSize = (int)(baseScreenWidth * fixFontSize);
 			Vector2 offset = baseScreenWidth * fixPixelOffet;
-			float limit = baseScreenWidth * fixFirstOffsetY;
-			float first = baseScreenWidth * fixLimitOffestY;
+			float first = baseScreenWidth * fixFirstOffsetY;
+			float limit = baseScreenWidth * fixLimitOffestY;
 
 			for(int i = 0; i < typingText.Length;++i){
 				typingText[i].fontSize = fontSize;
 				typingText[i].pixelOffset = offset;
 			}
 
-			firstOffsetY = limit;
-			limitOffestY = first;
+			firstOffsetY = first;
+			limitOffestY = limit;
 		}
 	}
 }

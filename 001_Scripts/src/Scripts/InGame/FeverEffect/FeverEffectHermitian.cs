@@ -97,19 +97,19 @@ namespace draranor
 			v2 *= speed;
 			
 			//始点と終点と始点の制御点と終点の制御点を登録
-			Vector2[] tenが = {firstPos, v1, lastPos, v2};
+			Vector2[] ten = {firstPos, v1, lastPos, v2};
 			cnt += Time.deltaTime;
 			//0～1に正規化した時間を求める
-			float ratioXXX = cnt / time;
+			float ratio = cnt / time;
 			//時間 ^3,^2,^1を算出
-			float[] tさん = new float[]{ratioXXX*ratioXXX*ratioXXX, ratioXXX*ratioXXX, ratioXXX*1};
+			float[] t = new float[]{ratio*ratio*ratio, ratio*ratio, ratio*1};
 			//始点と終点と始点の制御点と終点の制御点のx座標を登録
-			float[] tenX = {tenが[0].x, tenが[1].x, tenが[2].x, tenが[3].x};
+			float[] tenX = {ten[0].x, ten[1].x, ten[2].x, ten[3].x};
 			//始点と終点と始点の制御点と終点の制御点のy座標を登録
-			float[] tenY = {tenが[0].y, tenが[1].y, tenが[2].y, tenが[3].y};
+			float[] tenY = {ten[0].y, ten[1].y, ten[2].y, ten[3].y};
 			//エルミート補間を利用して現在座標を取得
-			float X = (2*tenX[0] +  tenX[1] - 2*tenX[2] +   tenX[3])*tさん[0] + (-3*tenX[0] - 2*tenX[1] + 3*tenX[2] - tenX[3])*tさん[1] +          tenX[1]*tさん[2] +       tenX[0]*1;
-			float Y = (2*tenY[0] +  tenY[1] - 2*tenY[2] +   tenY[3])*tさん[0] + (-3*tenY[0] - 2*tenY[1] + 3*tenY[2] - tenY[3])*tさん[1] +          tenY[1]*tさん[2] +       tenY[0]*1;
+			float X = (2*tenX[0] +  tenX[1] - 2*tenX[2] +   tenX[3])*t[0] + (-3*tenX[0] - 2*tenX[1] + 3*tenX[2] - tenX[3])*t[1] +          tenX[1]*t[2] +       tenX[0]*1;
+			float Y = (2*tenY[0] +  tenY[1] - 2*tenY[2] +   tenY[3])*t[0] + (-3*tenY[0] - 2*tenY[1] + 3*tenY[2] - tenY[3])*t[1] +          tenY[1]*t[2] +       tenY[0]*1;
 			
 			return new Vector2(X, Y);
 		}
