@@ -67,10 +67,10 @@ namespace ralvato
 					src.clip = Resources.LoadAssetAtPath ("Assets/" + NameSpaceStr + "/Sounds/SE/" + seobj.name + ".wav", typeof(AudioClip)) as AudioClip;
 
 				} else {
-				SoundGroup bgm = seobj.gameObject.GetComponent<SoundGroup> ();
-				if (bgm == null) {
-					bgm = seobj.gameObject.AddComponent<SoundGroup> ();
-					bgm.SetVolume (1.0f);
+				SoundGroup soundGroup = seobj.gameObject.GetComponent<SoundGroup> ();
+				if (soundGroup == null) {
+					soundGroup = seobj.gameObject.AddComponent<SoundGroup> ();
+					soundGroup.SetVolume (1.0f);
 					}
 				foreach (Transform tsform in seobj.transform)
 					SetComponent (tsform);

@@ -67,9 +67,7 @@ namespace draranor
       float oneMeasureTime = 44100f * (60f / bpm) * 4f;  // 4 拍子
       float time = audio.timeSamples;
       float waittime = oneMeasureTime - (time % oneMeasureTime);
-      float waitsec = waittime / 44100f;
-
-      return waitsec;
+      return waittime / 44100f;
     }
 
     /// <summary>
