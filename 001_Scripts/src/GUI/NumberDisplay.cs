@@ -160,8 +160,7 @@ namespace draranor
 				int ChildChount = transform.childCount;
 				for (int i = 0; i < ChildChount - length; i++)
 				{
-					int k = length - 1;
-					Transform tf = transform.GetChild(k);
+					Transform tf = transform.GetChild(length - 1);
 					tf.parent = null;
 					Destroy(tf.gameObject);
 				}
@@ -196,7 +195,7 @@ namespace draranor
 				}
 				else
 				{
-					transform.GetChild(i).gameObject.GetComponent<Digit>().DispDigit(11);
+					transform.GetChild(i).gameObject.GetComponent<Digit>().DispDigit((int)SYMBOL.DOT);
 					continue;
 				}
 				transform.GetChild(i).gameObject.GetComponent<SpriteRenderer>().color = gameObject.GetComponent<SpriteRenderer>().color;

@@ -33,16 +33,16 @@ namespace draranor
 		void Start()
 		{
 			gameObject.GetComponent<SpriteRenderer>().sprite = null;
-			Vector3 scale = transform.position;
+			Vector3 position = transform.position;
 			for (int i = 0; i < Rank; i++)
 			{
 				GameObject digit = Instantiate(DigitPrefab) as GameObject;
 				SpriteRenderer render = digit.GetComponent<SpriteRenderer>();
 
 				digit.transform.parent = transform;
-				digit.transform.position = scale;
+				digit.transform.position = position;
 				digit.transform.localScale = Vector3.one;
-				scale.x += Margin;
+				position.x += Margin;
 				digit.layer = gameObject.layer;
 				render.sortingLayerID = gameObject.GetComponent<SpriteRenderer>().sortingLayerID;
 				render.sortingOrder = gameObject.GetComponent<SpriteRenderer>().sortingOrder;
@@ -77,15 +77,15 @@ namespace draranor
 		/// </summary>
 		private void SortDigitPosition()
 		{
-			Vector3 scale = transform.position;
+			Vector3 position = transform.position;
 			for (int i = 0; i < Rank; i++)
 			{
 				GameObject digit = transform.GetChild(i).gameObject;
 
 				SpriteRenderer render = digit.GetComponent<SpriteRenderer>();
 
-				digit.transform.position = scale;
-				scale.x += Margin;
+				digit.transform.position = position;
+				position.x += Margin;
 
 
 				digit.layer = gameObject.layer;

@@ -150,7 +150,7 @@ namespace draranor
     public IEnumerator GameReady()
     {
       isPlayFirst = true;
-      float waittime = Sound.BGM.GetSyncWaitTime(125f, SoundData.BGM.m00_title_electro_intro_loop_sus);
+      float waittime = Sound.BGM.GetSyncWaitTime(BPM.BPM125, SoundData.BGM.m00_title_electro_intro_loop_sus);
       yield return new WaitForSeconds(waittime);
       Sound.BGM.Stop(SoundData.BGM.m00_title_electro_intro_loop_sus);
       MonoSingleton<WindowManager>.instance.CloseWindow();
@@ -325,8 +325,8 @@ namespace draranor
     /// </summary>
     public void GetPuzzleSettings()
     {
-      int color = PlayerPrefs.GetInt(Ranking.KeyTeam + KeyColorType, 1);
-      int mix = PlayerPrefs.GetInt(Ranking.KeyTeam + KeyMixType, 1);
+      int color = PlayerPrefs.GetInt(Ranking.KeyTeam + KeyColorType, (int)ColorType.COLOR);
+      int mix = PlayerPrefs.GetInt(Ranking.KeyTeam + KeyMixType, (int)MixType.GRADATION);
       PlayerMixType = (MixType)mix;
       PlayerColorType = (ColorType)color;
     }
