@@ -79,26 +79,34 @@ namespace draranor
 						if (diff.x > WideThreshold)
 						{
 							SendMessage("SwipeRight");
-							if (PlaySE) Sound.SE.PlayByOrder(playingSE == UISound.UI_CANCEL ? SoundData.SE.ui_touch_cancel_w_h_01 : SoundData.SE.ui_touch_enter_w_m_01, transform.position, -1);
+							PlaySwipeSE();
 						}
 						else if (diff.x < -WideThreshold)
 						{
 							SendMessage("SwipeLeft");
-							if (PlaySE) Sound.SE.PlayByOrder(playingSE == UISound.UI_CANCEL ? SoundData.SE.ui_touch_cancel_w_h_01 : SoundData.SE.ui_touch_enter_w_m_01, transform.position, -1);
+							PlaySwipeSE();
 						}
 						else if (diff.y > HeightThreshold)
 						{
 							SendMessage("SwipeUP");
-							if (PlaySE) Sound.SE.PlayByOrder(playingSE == UISound.UI_CANCEL ? SoundData.SE.ui_touch_cancel_w_h_01 : SoundData.SE.ui_touch_enter_w_m_01, transform.position, -1);
+							PlaySwipeSE();
 						}
 						else if (diff.y < -HeightThreshold)
 						{
 							SendMessage("SwipeDown");
-							if (PlaySE) Sound.SE.PlayByOrder(playingSE == UISound.UI_CANCEL ? SoundData.SE.ui_touch_cancel_w_h_01 : SoundData.SE.ui_touch_enter_w_m_01, transform.position, -1);
+							PlaySwipeSE();
 						}
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// スワイプした時の音 (PlaySE が true の時、playingSE の音)
+		/// </summary>
+		void PlaySwipeSE()
+		{
+			if (PlaySE) Sound.SE.PlayByOrder(playingSE == UISound.UI_CANCEL ? SoundData.SE.ui_touch_cancel_w_h_01 : SoundData.SE.ui_touch_enter_w_m_01, transform.position, -1);
 		}
 	}
 
